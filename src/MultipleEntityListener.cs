@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Each target entity picks the action at its own index in actions, so actions must be at least as
+/// long as targetEntityArray.
+/// </summary>
+public class MultipleEntityListener : EntityListener
+{
+    public UnityEvent[] actions;
+    public UnityEvent AfterLastAction;
+
+    int calledActionsCount;
+    int currentActionsIndex;
+
+    internal override void CheckForAction(Entity entity)
+    {
+        for (int i = 0, n = targetEntityArray.Count; i < n; i++)
+        {
+            if (entity != null)
+                if (entity == targetEntityArray[i])
+                {
+                    currentActionsIndex = i;
+
+                    EntityAction(entity);
+                    calledActionsCount++;
+                    // Counts every match, including repeats of the same entity, so touching one
+                    // target n times also fires AfterLastAction.
+                    if (calledActionsCount == n)
+                    {
+                        touchable = false;
+                        AfterLastAction.Invoke();
+                    }
+                    break;
+                }
+        }
+    }
+
+    internal override void OnAction()
+    {
+        actions[currentActionsIndex].Invoke();
+    }
+}

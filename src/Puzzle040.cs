@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Dial puzzle: the step index selects which light to toggle.
+/// </summary>
+public class Puzzle040 : ConditionBase
+{
+    public Password040 password;
+    public Pointer040 pointer;
+    public Text pairCountText;
+    public Item040[] items;
+
+    public void OnCheckButtonAction()
+    {
+        CheckCondition();
+    }
+
+    public void OnPointerButtonAction()
+    {
+        int curStepIndex = pointer.curStepIndex;
+        // Requires items to have at least rotateStepsCount entries.
+        Item040 curItem = items[curStepIndex];
+        curItem.Toggle();
+        password.Action(curItem.id, curItem.isOn);
+        pairCountText.text = password.curPairsCount.ToString();
+    }
+
+    public override bool IsTrueCondition()
+    {
+        return password.IsTrue();
+    }
+}

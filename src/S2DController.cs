@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Mock for compilation S2D files
+/// </summary>
+public class S2DController : MonoBehaviour {
+  
+}
