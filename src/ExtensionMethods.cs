@@ -52,7 +52,7 @@ public static class ExtensionMethods {
         return angle;
     }
 
-    public static object[] ShiftArray(object[] array, int shift)
+    public static object[] ShiftArray(this object[] array, int shift)
     {
         bool left = shift < 0;
 
@@ -85,7 +85,7 @@ public static class ExtensionMethods {
         return array;
     }
 
-	public static Vector2[] ShiftVectorArray(Vector2[] array, int shift)
+	public static Vector2[] ShiftVectorArray(this Vector2[] array, int shift)
 	{
 		bool left = shift < 0;
 

@@ -59,7 +59,7 @@ public class LevelController : MonoBehaviour
 
     private void NextLevelAction()
     {
-        Singleton<Managers.LevelManager>.Inst.CheckAndGoToNextLevel();
+        Singleton<LevelManager>.Inst.CheckAndGoToNextLevel();
         SFXManager.Inst.PlayLevelChange1 ();
     }
 	
@@ -94,7 +94,7 @@ public class LevelController : MonoBehaviour
 			print (string.Format ("__________________________________\n[EditMode] *** LEVEL {0} OPENED ****\n", levelId));
 		} else {
             // The level is marked completed before the door animation starts.
-            Singleton<Managers.LevelManager>.Inst.OnLevelCompleted();
+            Singleton<LevelManager>.Inst.OnLevelCompleted();
 		}
 
 		OnDoorOpen();

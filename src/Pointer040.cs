@@ -20,7 +20,7 @@ public class Pointer040 : RotateDragObject
 
     private void RotateToNearAngleStep()
     {
-        curStepIndex = GetStepIndexByAngle(rotation360);
+        curStepIndex = GetStepIndexByAngle(rotation);
         float stepAngle = curStepIndex * this.stepAngle;
         this.transform.DOLocalRotate(new Vector3(0, 0, stepAngle), 0.15f, RotateMode.Fast).SetEase(Ease.OutSine);
     }

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Managers;
-using Utils;
 using DG.Tweening;
 using SceneManager = Managers.SceneManager;
-using Logger = Utils.Logger;
 
 public class StartSceneController : MonoBehaviour {
 	private GUIController gui;

@@ -1,0 +1,12 @@
+public enum AdName
+{
+	None,
+	AdMobBanner,
+	AdMobInterstitial,
+	AppodealBanner,
+	AppodealInterstitial,
+	AppodealRewardedVideo,
+	ChartboostInterstitial,
+	ChartboostVideo,
+	ChartboostRewardedVideo
+}

@@ -1,0 +1,4 @@
+public interface ICheck
+{
+	bool IsTrue();
+}

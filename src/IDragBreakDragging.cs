@@ -1,0 +1,4 @@
+public interface IDragBreakDragging
+{
+	void BreakDragging();
+}

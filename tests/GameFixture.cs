@@ -1,0 +1,73 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameFixture>
+{
+}
+
+/// <summary>
+/// One game started as the player starts it (scene 0 loading scene 1) on an empty save, shared by
+/// every test: the game's singletons live for the whole process.
+/// </summary>
+public class GameFixture
+{
+	public static readonly string PrefsDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	public GameFixture()
+	{
+		Directory.CreateDirectory(PrefsDir);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", PrefsDir);
+		EngineHost.logWriter = null;
+		GameScenes.Register();
+		EngineHost.LoadScene(0);
+		Play(3f);
+	}
+
+	public static GUIController Gui
+	{
+		get { return GameObject.Find("CanvasGUI").GetComponent<GUIController>(); }
+	}
+
+	public static void Play(float seconds)
+	{
+		EngineHost.Run(seconds, 1f / 30f);
+	}
+
+	/// <summary>Taps the object of that name as the player does and plays on for a while.</summary>
+	public static void Tap(string name, float seconds = 1.5f)
+	{
+		GameObject go = GameObject.Find(name);
+		Assert.True(go != null, name + " is not on the screen");
+		EngineHost.Tap(go);
+		Play(seconds);
+	}
+
+	/// <summary>Runs the start command's program in its own process with a save folder and typed
+	/// input, and returns what it prints.</summary>
+	public static string RunProgram(string input, string prefsDir)
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			UseShellExecute = false
+		};
+		start.Environment["PLAYERPREFS_DIR"] = prefsDir;
+		using (Process process = Process.Start(start))
+		{
+			process.StandardInput.Write(input);
+			process.StandardInput.Close();
+			process.ErrorDataReceived += (s, e) => { };
+			process.BeginErrorReadLine();
+			string output = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+			Assert.Equal(0, process.ExitCode);
+			return output;
+		}
+	}
+}
