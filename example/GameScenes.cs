@@ -78,6 +78,7 @@ public static class GameScenes
 		Config config = new GameObject("_Config").AddComponent<Config>();
 		config.levelsCount = LevelsCount;
 		config.stagesCount = StagesCount;
+		config.debug = System.Environment.GetEnvironmentVariable("CONFIG_DEBUG") == "1";
 		BuildSounds();
 		ImageMaterialHack hack = new GameObject("ImageMaterialHack").AddComponent<ImageMaterialHack>();
 		hack.targetMaterial = new Material { name = "UIMaterial" };
@@ -360,7 +361,7 @@ public static class GameScenes
 		GameObject go = Build.Node(name, parent, 0f, 0f, 500f, 400f);
 		Build.Image(go);
 		T dialog = go.AddComponent<T>();
-		Build.Button(name + "BackButton", go.transform, 200f, 150f, dialog.OnClickBackButton, "X", 60f, 60f);
+		Build.Button(name + "BackButton", go.transform, 200f, 150f, dialog.OnClickBackButton, "CLOSE", 60f, 60f);
 		return dialog;
 	}
 

@@ -141,6 +141,9 @@ public static class Program
 				sb.AppendLine("dialog: " + dialog.GetName() + (dialog is SettingsDialog ? " | sound mark: [" + ((SettingsDialog)dialog).soundValue.text + "]" : "") + (texts.Length > 0 ? " | " + texts : ""));
 			}
 		}
+		if (gui.debugPanel.gameObject.activeInHierarchy)
+			sb.AppendLine("debug panel: " + gui.debugPanel.fpsCounter.GetComponent<Text>().text + " | log: "
+				+ gui.debugPanel.logText.text.Split('\n').LastOrDefault(l => l.Length > 0));
 		if (gui.loadingPanel.IsActive)
 			sb.AppendLine("loading panel");
 		return sb.ToString();

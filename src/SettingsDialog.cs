@@ -33,11 +33,11 @@ public class SettingsDialog : DialogBase
 
     if (isMusicEnabled)
     {
-      AudioManager.Inst.SetAudioVolume(true);
+      AudioManager.Inst.SetMusicVolume(true);
     }
     else
     {
-      AudioManager.Inst.SetAudioVolume(false);
+      AudioManager.Inst.SetMusicVolume(false);
     }
 	}
 }

@@ -48,7 +48,7 @@ public class GameFixture
 
 	/// <summary>Runs the start command's program in its own process with a save folder and typed
 	/// input, and returns what it prints.</summary>
-	public static string RunProgram(string input, string prefsDir)
+	public static string RunProgram(string input, string prefsDir, bool debug = false)
 	{
 		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
 		{
@@ -58,6 +58,7 @@ public class GameFixture
 			UseShellExecute = false
 		};
 		start.Environment["PLAYERPREFS_DIR"] = prefsDir;
+		start.Environment["CONFIG_DEBUG"] = debug ? "1" : "0";
 		using (Process process = Process.Start(start))
 		{
 			process.StandardInput.Write(input);

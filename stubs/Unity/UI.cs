@@ -96,12 +96,26 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class ScrollRect : UIBehaviour
+	/// <summary>The content is not moved (nothing is drawn); it takes the drag so that the
+	/// components beside it get the begin and end of a swipe, as Unity's does.</summary>
+	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		public bool horizontal = true;
 		public bool inertia = true;
 		public float elasticity = 0.1f;
 		public float horizontalNormalizedPosition;
+
+		public void OnBeginDrag(PointerEventData eventData)
+		{
+		}
+
+		public void OnDrag(PointerEventData eventData)
+		{
+		}
+
+		public void OnEndDrag(PointerEventData eventData)
+		{
+		}
 	}
 
 	public class GraphicRaycaster : UIBehaviour
