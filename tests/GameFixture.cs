@@ -46,6 +46,35 @@ public class GameFixture
 		Play(seconds);
 	}
 
+	/// <summary>Keeps what a test's play changes from reaching the next test: on Dispose the
+	/// levels and stages get their states back, the save is emptied and the player returns to the
+	/// main menu through the game's own screens.</summary>
+	public sealed class Progress : IDisposable
+	{
+		readonly State[] levels = Array.ConvertAll(LevelManager.Inst.Levels, l => l.state);
+		readonly State[] stages = Array.ConvertAll(StagesManager.Inst.Stages, s => s.state);
+
+		public void Dispose()
+		{
+			for (int i = 0; i < levels.Length; i++)
+				LevelManager.Inst.Levels[i].state = levels[i];
+			for (int i = 0; i < stages.Length; i++)
+				StagesManager.Inst.Stages[i].state = stages[i];
+			if (Gui.dialogController.IsActive())
+				Gui.dialogController.HidePanel();
+			Gui.gameScene.guiPanel.pauseMenu.CheckForHide();
+			if (Managers.SceneManager.Inst.CurScene is GameScene)
+				LevelManager.Inst.CloseGameScene(false);
+			Play(3f);
+			for (int i = 0; i < 3 && !(Managers.SceneManager.Inst.CurScene is MainMenuScene); i++)
+			{
+				Managers.SceneManager.Inst.OnBackButtonPressed();
+				Play(1.5f);
+			}
+			PlayerPrefs.DeleteAll();
+		}
+	}
+
 	/// <summary>Runs the start command's program in its own process with a save folder and typed
 	/// input, and returns what it prints.</summary>
 	public static string RunProgram(string input, string prefsDir, bool debug = false)
