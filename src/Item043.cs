@@ -6,6 +6,7 @@ public class Item043 : Element
 {
     public int step;
     public int stepsCount;
+    public int trueStep;
     public float posDelta;
     public UnityAction OnAction;
 
