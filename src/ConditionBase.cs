@@ -10,7 +10,7 @@ public abstract class ConditionBase : Element
     public abstract bool IsTrueCondition();
 
     [ContextMenu("OnTrueAction")]
-    public void OnConditionTrueAction()
+    public virtual void OnConditionTrueAction()
     {
         // Invoke is skipped when no listener is set up in the Inspector; listeners added in code
         // alone never run.

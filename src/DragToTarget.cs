@@ -31,7 +31,7 @@ public class DragToTarget : ConditionBase, IEndDragHandler {
 		return isComplete;
 	}
 
-	public void OnConditionTrueAction () {
+	public override void OnConditionTrueAction () {
 
 		if (disableTouch) {
 			adapter.touchable.DisableTouch ();	
