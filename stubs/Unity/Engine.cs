@@ -160,6 +160,13 @@ namespace UnityEngine
 					Engine.Send(mb, message, argument);
 		}
 
+		/// <summary>Makes two objects' colliders collide: each gets OnCollisionEnter2D with the other.</summary>
+		public static void Collide(GameObject a, GameObject b)
+		{
+			SendPhysicsMessage(a, "OnCollisionEnter2D", new Collision2D { gameObject = b });
+			SendPhysicsMessage(b, "OnCollisionEnter2D", new Collision2D { gameObject = a });
+		}
+
 		/// <summary>The scene's root objects, in order.</summary>
 		public static GameObject[] Roots()
 		{
