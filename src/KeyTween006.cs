@@ -28,7 +28,7 @@ public class KeyTween006 : Element
 					SetLoops(2, LoopType.Yoyo)
 			)
 			.Join (
-			    rect.DOLocalMoveX(localToPosition.y + deltaY, duration, false)
+			    rect.DOLocalMoveX(localToPosition.x, duration, false)
 				   .SetEase(Ease.InOutSine)
 			).OnComplete(delegate () {
 				onComplete.Invoke ();
