@@ -578,16 +578,16 @@ public class DragGestureTests
 	}
 
 	/// <summary>In level 1 (the inventory is the game scene's), reached and left through the
-	/// game's flow, back to the main menu of a new game.</summary>
+	/// game's flow.</summary>
 	[Fact]
 	public void RubCountsOnlyMovesOverItWhileItsItemIsActive()
 	{
-		Managers.SceneManager.Inst.ChangeScene(1);
-		GameFixture.Play(3f);
 		RubListenner glass = null;
 		InventoryItem cloth = null;
-		try
+		using (new GameFixture.Progress())
 		{
+			Managers.SceneManager.Inst.ChangeScene(1);
+			GameFixture.Play(3f);
 			using (Room(t =>
 			{
 				cloth = Piece<InventoryItem>(t, 0f, 300f);
@@ -612,14 +612,6 @@ public class DragGestureTests
 				EngineHost.PointerUp(At(glass, 0f, 150f));
 				Assert.Equal(0.03f, glass.Percent, 3);
 			}
-		}
-		finally
-		{
-			LevelManager.Inst.CloseGameScene(false);
-			GameFixture.Play(3f);
-			PlayerPrefs.DeleteAll();
-			Managers.SceneManager.Inst.ChangeScene(typeof(MainMenuScene));
-			GameFixture.Play(2f);
 		}
 	}
 

@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A room a test builds as a level prefab holds its objects: a canvas of its own over the game's
-/// (so the pointer reaches it first), taken down with the inventory when the test ends.
+/// A room a test builds as a level prefab holds its objects: a canvas of its own over the game's,
+/// with a background that keeps the pointer from the menus under it, taken down with the inventory
+/// when the test ends.
 /// </summary>
 public sealed class TestRoom : IDisposable
 {
@@ -17,6 +18,7 @@ public sealed class TestRoom : IDisposable
 		{
 			root = Build.Node("TestRoom", null, 300f, 500f, 600f, 1000f);
 			root.AddComponent<GraphicRaycaster>();
+			Build.Image(root);
 			build(root.transform);
 		});
 	}
