@@ -23,14 +23,10 @@ public class DragGestureTests
 		}
 	}
 
-	/// <summary>A room whose background takes the touches its objects leave; Start has run.</summary>
+	/// <summary>A room whose objects' Start has run.</summary>
 	static TestRoom Room(Action<Transform> build)
 	{
-		var room = new TestRoom(t =>
-		{
-			Build.Image(Build.Node("Background", t, 0f, 0f, 600f, 1000f));
-			build(t);
-		});
+		var room = new TestRoom(build);
 		EngineHost.Frame(1f / 30f);
 		return room;
 	}
@@ -38,9 +34,7 @@ public class DragGestureTests
 	/// <summary>A square with an image and the element T (and what T requires).</summary>
 	static T Piece<T>(Transform parent, float x, float y, float size = 100f) where T : Element
 	{
-		GameObject go = Build.Node(typeof(T).Name, parent, x, y, size, size);
-		Build.Image(go);
-		return Build.Element<T>(go);
+		return TestRoom.RoomElement<T>(typeof(T).Name, parent, x, y, size, size);
 	}
 
 	static Vector2 At(Component c, float dx = 0f, float dy = 0f)

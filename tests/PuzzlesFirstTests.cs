@@ -2,27 +2,13 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using static TestRoom;
 
 /// <summary>Levels 6 to 21: each room's puzzle played with the player's moves until it fires its
 /// solved event, and a wrong move that does not.</summary>
 [Collection("game")]
 public class PuzzlesFirstTests
 {
-	static T El<T>(string name, Transform parent, float x, float y, float w = 100f, float h = 100f, bool image = true) where T : Element
-	{
-		GameObject go = Build.Node(name, parent, x, y, w, h);
-		if (image)
-			Build.Image(go);
-		return Build.Element<T>(go);
-	}
-
-	static Func<int> Count(UnityEvent e)
-	{
-		int n = 0;
-		e.AddPersistentListener(() => n++);
-		return () => n;
-	}
-
 	static void Tap(Component c, float seconds = 0.5f)
 	{
 		EngineHost.Tap(c.gameObject);
@@ -42,7 +28,7 @@ public class PuzzlesFirstTests
 		Func<int> done = null;
 		using (new TestRoom(r =>
 		{
-			key = El<KeyTween006>("Key", r, 100f, 50f);
+			key = RoomElement<KeyTween006>("Key", r, 100f, 50f);
 			key.duration = 1f;
 			key.fromRotation = 90f;
 			key.fromPosition = new Vector2(-200f, 50f);
@@ -64,7 +50,7 @@ public class PuzzlesFirstTests
 
 	static Item008 Weight(Transform parent, float x, int max, int trueValue)
 	{
-		Item008 item = El<Item008>("Weight", parent, x, 0f);
+		Item008 item = RoomElement<Item008>("Weight", parent, x, 0f);
 		item.weight = 16;
 		item.maxValue = max;
 		item.trueValue = trueValue;
@@ -80,7 +66,7 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle008 puzzle = El<Puzzle008>("Puzzle008", r, 0f, 0f, 600f, 600f, false);
+			Puzzle008 puzzle = RoomElement<Puzzle008>("Puzzle008", r, 0f, 0f, 600f, 600f, false);
 			a = Weight(puzzle.transform, -100f, 1, 1);
 			b = Weight(puzzle.transform, 100f, 2, 1);
 			puzzle.items = new[] { a, b };
@@ -107,11 +93,11 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle009 puzzle = El<Puzzle009>("Puzzle009", r, 0f, 0f, 600f, 600f, false);
-			c0 = El<Cell009>("Cell0", puzzle.transform, -100f, 0f);
-			c1 = El<Cell009>("Cell1", puzzle.transform, 100f, 0f);
-			a = El<Item009>("A", puzzle.transform, 0f, 0f, 80f, 80f);
-			b = El<Item009>("B", puzzle.transform, 0f, 0f, 80f, 80f);
+			Puzzle009 puzzle = RoomElement<Puzzle009>("Puzzle009", r, 0f, 0f, 600f, 600f, false);
+			c0 = RoomElement<Cell009>("Cell0", puzzle.transform, -100f, 0f);
+			c1 = RoomElement<Cell009>("Cell1", puzzle.transform, 100f, 0f);
+			a = RoomElement<Item009>("A", puzzle.transform, 0f, 0f, 80f, 80f);
+			b = RoomElement<Item009>("B", puzzle.transform, 0f, 0f, 80f, 80f);
 			c0.itemPos = c0.pos;
 			c1.itemPos = c1.pos;
 			c0.item = b;
@@ -142,7 +128,7 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle010 puzzle = El<Puzzle010>("Puzzle010", r, 0f, 0f, 600f, 600f, false);
+			Puzzle010 puzzle = RoomElement<Puzzle010>("Puzzle010", r, 0f, 0f, 600f, 600f, false);
 			d0 = Dial(puzzle.transform, -100f, 1);
 			d1 = Dial(puzzle.transform, 100f, 0);
 			puzzle.items = new[] { d0, d1 };
@@ -161,7 +147,7 @@ public class PuzzlesFirstTests
 
 	static Item010 Dial(Transform parent, float x, int trueNumber)
 	{
-		Item010 dial = El<Item010>("Dial", parent, x, 0f);
+		Item010 dial = RoomElement<Item010>("Dial", parent, x, 0f);
 		dial.trueNumber = trueNumber;
 		dial.text = Build.Label("Digit", dial.transform, "0");
 		dial.sound = dial.gameObject.AddComponent<AudioSource>();
@@ -185,15 +171,15 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			puzzle = El<Puzzle011>("Puzzle011", r, 0f, 0f, 600f, 600f, false);
+			puzzle = RoomElement<Puzzle011>("Puzzle011", r, 0f, 0f, 600f, 600f, false);
 			puzzle.powerMultiplier = 0.5f;
 			puzzle.actionDuration = 1f;
-			puzzle.button = El<Button011>("Button", puzzle.transform, 0f, -200f);
+			puzzle.button = RoomElement<Button011>("Button", puzzle.transform, 0f, -200f);
 			puzzle.button.buttonImage = Build.Node("ButtonImage", puzzle.button.transform, 0f, 0f, 100f, 100f).GetComponent<RectTransform>();
-			puzzle.indicator = El<Indicator011>("Indicator", puzzle.transform, 200f, 0f, 20f, 100f, false);
+			puzzle.indicator = RoomElement<Indicator011>("Indicator", puzzle.transform, 200f, 0f, 20f, 100f, false);
 			puzzle.indicator.powerImage = Build.Image(Build.Node("Power", puzzle.indicator.transform, 0f, 0f, 20f, 100f), false);
-			puzzle.drum = El<Drum011>("Drum", puzzle.transform, 0f, 100f, 200f, 200f, false);
-			arrow = El<Arrow011>("Arrow", puzzle.drum.transform, 0f, 0f, 20f, 100f, false);
+			puzzle.drum = RoomElement<Drum011>("Drum", puzzle.transform, 0f, 100f, 200f, 200f, false);
+			arrow = RoomElement<Arrow011>("Arrow", puzzle.drum.transform, 0f, 0f, 20f, 100f, false);
 			arrow.trueRotation = 90f;
 			arrow.rotationRange = 15f;
 			arrow.rotationMultiplier = 0.5f;
@@ -220,13 +206,13 @@ public class PuzzlesFirstTests
 		int success = 0, error = 0;
 		using (new TestRoom(r =>
 		{
-			puzzle = El<Puzzle012>("Puzzle012", r, 0f, 0f, 600f, 600f, false);
-			puzzle.passwordListener = El<PasswordListener>("Password", puzzle.transform, 0f, 0f, 0f, 0f, false);
+			puzzle = RoomElement<Puzzle012>("Puzzle012", r, 0f, 0f, 600f, 600f, false);
+			puzzle.passwordListener = RoomElement<PasswordListener>("Password", puzzle.transform, 0f, 0f, 0f, 0f, false);
 			puzzle.passwordListener.password = "21";
 			puzzle.passwordListener.onSuccess.AddPersistentListener(e => success++);
 			puzzle.passwordListener.onError.AddPersistentListener(e => error++);
-			puzzle.rope = El<Element>("Rope", puzzle.transform, 250f, 0f, 40f, 200f);
-			puzzle.bellsTouchable = El<Touchable>("Bells", puzzle.transform, 0f, 0f, 400f, 200f, false);
+			puzzle.rope = RoomElement<Element>("Rope", puzzle.transform, 250f, 0f, 40f, 200f);
+			puzzle.bellsTouchable = RoomElement<Touchable>("Bells", puzzle.transform, 0f, 0f, 400f, 200f, false);
 			b1 = Bell(puzzle.bellsTouchable.transform, -100f, "1");
 			b2 = Bell(puzzle.bellsTouchable.transform, 100f, "2");
 			puzzle.bells = new[] { b1, b2 };
@@ -255,7 +241,7 @@ public class PuzzlesFirstTests
 		Bell012 bell = Build.Element<Bell012>(go);
 		bell.id = id;
 		bell.rotation = 10f;
-		bell.stick = El<Element>("Stick", go.transform, 0f, -40f, 10f, 40f, false);
+		bell.stick = RoomElement<Element>("Stick", go.transform, 0f, -40f, 10f, 40f, false);
 		return bell;
 	}
 
@@ -267,15 +253,15 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			puzzle = El<Puzzle014>("Puzzle014", r, 0f, 0f, 600f, 600f, false);
-			puzzle.cellsTouchable = El<Touchable>("Cells", puzzle.transform, 0f, 0f, 400f, 200f, false);
-			c0 = El<Cell014>("Cell0", puzzle.cellsTouchable.transform, -100f, 0f);
-			c1 = El<Cell014>("Cell1", puzzle.cellsTouchable.transform, 100f, 0f);
+			puzzle = RoomElement<Puzzle014>("Puzzle014", r, 0f, 0f, 600f, 600f, false);
+			puzzle.cellsTouchable = RoomElement<Touchable>("Cells", puzzle.transform, 0f, 0f, 400f, 200f, false);
+			c0 = RoomElement<Cell014>("Cell0", puzzle.cellsTouchable.transform, -100f, 0f);
+			c1 = RoomElement<Cell014>("Cell1", puzzle.cellsTouchable.transform, 100f, 0f);
 			c0.trueValue = true;
 			c1.value = true;
 			puzzle.cells = new[] { c0, c1 };
-			puzzle.tip1 = El<Element>("Tip1", puzzle.transform, 0f, 200f, 50f, 50f, false);
-			puzzle.tip2 = El<Element>("Tip2", puzzle.transform, 0f, -200f, 50f, 50f, false);
+			puzzle.tip1 = RoomElement<Element>("Tip1", puzzle.transform, 0f, 200f, 50f, 50f, false);
+			puzzle.tip2 = RoomElement<Element>("Tip2", puzzle.transform, 0f, -200f, 50f, 50f, false);
 			solved = Count(puzzle.onTrueAction);
 		}))
 		{
@@ -296,8 +282,8 @@ public class PuzzlesFirstTests
 
 	static Cell015 Pipe(Transform parent, float x, int rotation, int side, Sprite on, Sprite off)
 	{
-		Cell015 cell = El<Cell015>("Pipe", parent, x, 0f);
-		cell.item = El<Element>("PipeItem", cell.transform, 0f, 0f, 80f, 80f);
+		Cell015 cell = RoomElement<Cell015>("Pipe", parent, x, 0f);
+		cell.item = RoomElement<Element>("PipeItem", cell.transform, 0f, 0f, 80f, 80f);
 		cell.nearCells = new Cell015[4];
 		cell.directions = new bool[4];
 		cell.directions[side] = true;
@@ -315,7 +301,7 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle015 puzzle = El<Puzzle015>("Puzzle015", r, 0f, 0f, 600f, 600f, false);
+			Puzzle015 puzzle = RoomElement<Puzzle015>("Puzzle015", r, 0f, 0f, 600f, 600f, false);
 			start = Pipe(puzzle.transform, -50f, 0, 1, on, off);
 			finish = Pipe(puzzle.transform, 50f, 2, 3, on, off);
 			start.nearCells[1] = finish;
@@ -345,16 +331,16 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			puzzle = El<Puzzle017>("Puzzle017", r, 0f, 0f, 600f, 600f, false);
+			puzzle = RoomElement<Puzzle017>("Puzzle017", r, 0f, 0f, 600f, 600f, false);
 			puzzle.itemsCount = 2;
 			for (int i = 0; i < 3; i++)
 			{
-				c[i] = El<Cell017>("Column" + i, puzzle.transform, -150f + 150f * i, 0f, 100f, 200f);
+				c[i] = RoomElement<Cell017>("Column" + i, puzzle.transform, -150f + 150f * i, 0f, 100f, 200f);
 				c[i].posDelta = 20f;
 				c[i].startItems = new Item017[0];
 			}
-			Item017 i1 = El<Item017>("Piece1", puzzle.transform, 0f, 0f, 90f, 20f, false);
-			Item017 i2 = El<Item017>("Piece2", puzzle.transform, 0f, 0f, 60f, 20f, false);
+			Item017 i1 = RoomElement<Item017>("Piece1", puzzle.transform, 0f, 0f, 90f, 20f, false);
+			Item017 i2 = RoomElement<Item017>("Piece2", puzzle.transform, 0f, 0f, 60f, 20f, false);
 			i1.id = 1;
 			i2.id = 2;
 			c[0].startItems = new[] { i1, i2 };
@@ -386,8 +372,8 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle018 puzzle = El<Puzzle018>("Puzzle018", r, 0f, 0f, 600f, 600f, false);
-			cell = El<Cell018>("Cell", puzzle.transform, 0f, 200f);
+			Puzzle018 puzzle = RoomElement<Puzzle018>("Puzzle018", r, 0f, 0f, 600f, 600f, false);
+			cell = RoomElement<Cell018>("Cell", puzzle.transform, 0f, 200f);
 			cell.requiredItemId = 2;
 			cell.rotateDirection = -1;
 			puzzle.cells = new[] { cell };
@@ -443,22 +429,22 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle019_030 puzzle = El<Puzzle019_030>("Puzzle019", r, 0f, 0f, 600f, 600f, false);
+			Puzzle019_030 puzzle = RoomElement<Puzzle019_030>("Puzzle019", r, 0f, 0f, 600f, 600f, false);
 			puzzle.minActionDistance = 50f;
 			puzzle.maxActionDistance = 150f;
-			GridTouchController019_030 grid = El<GridTouchController019_030>("Grid", puzzle.transform, 0f, 0f, 400f, 100f);
+			GridTouchController019_030 grid = RoomElement<GridTouchController019_030>("Grid", puzzle.transform, 0f, 0f, 400f, 100f);
 			grid.puzzleController = puzzle;
 			grid.cellsParentRect = Build.Node("Cells", puzzle.transform, 0f, 0f, 400f, 100f).GetComponent<RectTransform>();
 			puzzle.gridTouchController = grid;
 			for (int i = 0; i < 4; i++)
 			{
-				c[i] = El<Cell019_030>("Cell" + i, grid.cellsParentRect, -150f + 100f * i, 0f, 100f, 100f, false);
+				c[i] = RoomElement<Cell019_030>("Cell" + i, grid.cellsParentRect, -150f + 100f * i, 0f, 100f, 100f, false);
 				c[i].solutionCell = i >= 2;
 			}
 			for (int i = 0; i < 4; i++)
 				c[i].nearCells = new[] { i > 0 ? c[i - 1] : null, i < 3 ? c[i + 1] : null };
-			tail = El<Item019_030>("Tail", grid.cellsParentRect, -150f, 0f, 90f, 90f, false);
-			head = El<Item019_030>("Head", grid.cellsParentRect, -50f, 0f, 90f, 90f, false);
+			tail = RoomElement<Item019_030>("Tail", grid.cellsParentRect, -150f, 0f, 90f, 90f, false);
+			head = RoomElement<Item019_030>("Head", grid.cellsParentRect, -50f, 0f, 90f, 90f, false);
 			tail.isFirst = head.isFirst = head.isHead = true;
 			head.prevItem = tail;
 			tail.nextItem = head;
@@ -496,11 +482,11 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle020 puzzle = El<Puzzle020>("Puzzle020", r, 0f, 0f, 600f, 600f, false);
+			Puzzle020 puzzle = RoomElement<Puzzle020>("Puzzle020", r, 0f, 0f, 600f, 600f, false);
 			for (int i = 0; i < 4; i++)
 			{
-				c[i] = El<Cell020>("Cell" + i, puzzle.transform, i % 2 * 100f, i / 2 * 100f, 100f, 100f, false);
-				items[i] = El<Item020>("Item" + i, puzzle.transform, 0f, 0f, 80f, 80f, false);
+				c[i] = RoomElement<Cell020>("Cell" + i, puzzle.transform, i % 2 * 100f, i / 2 * 100f, 100f, 100f, false);
+				items[i] = RoomElement<Item020>("Item" + i, puzzle.transform, 0f, 0f, 80f, 80f, false);
 			}
 			for (int i = 0; i < 4; i++)
 			{
@@ -535,10 +521,10 @@ public class PuzzlesFirstTests
 		Func<int> solved = null;
 		using (new TestRoom(r =>
 		{
-			Puzzle021 puzzle = El<Puzzle021>("Puzzle021", r, 0f, 0f, 600f, 600f, false);
+			Puzzle021 puzzle = RoomElement<Puzzle021>("Puzzle021", r, 0f, 0f, 600f, 600f, false);
 			for (int i = 0; i < 4; i++)
 			{
-				c[i] = El<Cell021>("Cell" + i, puzzle.transform, -150f + 100f * i, 0f);
+				c[i] = RoomElement<Cell021>("Cell" + i, puzzle.transform, -150f + 100f * i, 0f);
 				c[i].image.color = new Color(1f, 1f, 1f, 0f);
 				c[i].id = i;
 				c[i].direction = 2;

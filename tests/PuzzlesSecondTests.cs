@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
+using static TestRoom;
 
 /// <summary>
 /// Levels 23 to 43: each room's puzzle built as its prefab wires it, played with the player's
@@ -14,20 +15,10 @@ public class PuzzlesSecondTests
 	/// <summary>An Element of the room (an Image and an AudioSource first, if asked), with its adapter.</summary>
 	static T El<T>(string name, Transform parent, float x = 0f, float y = 0f, float size = 80f, bool image = true, bool audio = false) where T : Element
 	{
-		GameObject go = Build.Node(name, parent, x, y, size, size);
-		if (image)
-			Build.Image(go);
+		T element = RoomElement<T>(name, parent, x, y, size, size, image);
 		if (audio)
-			go.AddComponent<AudioSource>();
-		return Build.Element<T>(go);
-	}
-
-	/// <summary>Wires a counting listener to an inspector event.</summary>
-	static Func<int> Count(UnityEvent e)
-	{
-		int n = 0;
-		e.AddPersistentListener(() => n++);
-		return () => n;
+			Build.Adapt(element.gameObject).audio = element.gameObject.AddComponent<AudioSource>();
+		return element;
 	}
 
 	static void Tap(params Component[] targets)

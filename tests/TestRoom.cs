@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -21,6 +22,23 @@ public sealed class TestRoom : IDisposable
 			Build.Image(root);
 			build(root.transform);
 		});
+	}
+
+	/// <summary>An Element of the room (on an Image unless told not), with its adapter.</summary>
+	public static T RoomElement<T>(string name, Transform parent, float x = 0f, float y = 0f, float width = 100f, float height = 100f, bool image = true) where T : Element
+	{
+		GameObject go = Build.Node(name, parent, x, y, width, height);
+		if (image)
+			Build.Image(go);
+		return Build.Element<T>(go);
+	}
+
+	/// <summary>Wires a counting listener to an inspector event; the function reads the count.</summary>
+	public static Func<int> Count(UnityEvent e)
+	{
+		int n = 0;
+		e.AddPersistentListener(() => n++);
+		return () => n;
 	}
 
 	public void Dispose()
