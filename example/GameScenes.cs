@@ -463,7 +463,8 @@ public static class GameScenes
 		return go;
 	}
 
-	/// <summary>A blank placeholder room: a door whose trigger is enabled on start.</summary>
+	/// <summary>A blank placeholder room: a door whose trigger is enabled on start; level 1's door
+	/// wants the key that lies in the room.</summary>
 	public static GameObject LevelPrefab(int id)
 	{
 		GameObject go = Build.Node("Level_0" + id.ToString("00"), null, 0f, 0f, 600f, 1000f);
@@ -481,7 +482,15 @@ public static class GameScenes
 		doorTrigger.entityListener.enabled = false;
 		Build.Adapt(trigger).element = doorTrigger;
 		level.doorController.doorTrigger = doorTrigger;
-		Build.Field<UnityEngine.Events.UnityEvent>(level, "onStart").AddPersistentListener(level.DoorEnableTrigger);
+		UnityEngine.Events.UnityEvent onStart = Build.Field<UnityEngine.Events.UnityEvent>(level, "onStart");
+		if (id == 1)
+		{
+			GameObject key = Build.Node("Key", go.transform, 180f, -200f, 80f, 80f);
+			Build.Image(key);
+			onStart.AddPersistentListener<Entity>(level.DoorSetKeyAndEnableTrigger, Build.Element<InventoryItem>(key));
+		}
+		else
+			onStart.AddPersistentListener(level.DoorEnableTrigger);
 		return go;
 	}
 }
