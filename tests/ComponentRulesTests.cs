@@ -5,6 +5,7 @@ using DG.Tweening.Core;
 using UnityEngine;
 using Xunit;
 using static ComponentTests;
+using static TestRoom;
 using R = Condition.Requirement;
 
 /// <summary>The rules the level-building components rest on: requirement kinds, And/Or, a full

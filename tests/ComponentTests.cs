@@ -4,6 +4,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using static TestRoom;
 using R = Condition.Requirement;
 
 /// <summary>The components every level is built from, as a level prefab holds them, driven by the
@@ -22,15 +23,7 @@ public class ComponentTests
 	/// <summary>An Element of type T on a new UI object with an image.</summary>
 	internal static T Make<T>(Transform parent, string name, float x, float y, float size = 100f) where T : Element
 	{
-		return Build.Element<T>(Node(parent, name, x, y, size));
-	}
-
-	/// <summary>Wires a counter to an inspector event.</summary>
-	internal static Func<int> Count(UnityEvent e)
-	{
-		int n = 0;
-		e.AddPersistentListener(() => n++);
-		return () => n;
+		return TestRoom.RoomElement<T>(name, parent, x, y, size, size);
 	}
 
 	internal static void Tap(Component c, float seconds = 0.2f)
@@ -59,20 +52,12 @@ public class ComponentTests
 	internal static void InGame(Action test)
 	{
 		int errors = EngineHost.errors.Count;
-		Managers.SceneManager.Inst.ChangeScene(1);
-		GameFixture.Play(3f);
-		try
+		using (new GameFixture.Progress())
 		{
+			Managers.SceneManager.Inst.ChangeScene(1);
+			GameFixture.Play(3f);
 			test();
 			Assert.Equal(errors, EngineHost.errors.Count);
-		}
-		finally
-		{
-			LevelManager.Inst.CloseGameScene(false);
-			GameFixture.Play(3f);
-			PlayerPrefs.DeleteAll();
-			Managers.SceneManager.Inst.ChangeScene(typeof(MainMenuScene));
-			GameFixture.Play(2f);
 		}
 	}
 

@@ -73,18 +73,18 @@ public class LevelFlowTests
 	{
 		using (new GameFixture.Progress())
 		{
-			Enter(1);
+			Enter(2);
 			GameFixture.Tap("DoorTrigger", 2f);
-			Assert.Equal((int)State.Completed, PlayerPrefs.GetInt("Level_001", 0));
-			Assert.Equal((int)State.Available, PlayerPrefs.GetInt("Level_002", 0));
+			Assert.Equal((int)State.Completed, PlayerPrefs.GetInt("Level_002", 0));
+			Assert.Equal((int)State.Available, PlayerPrefs.GetInt("Level_003", 0));
 			Assert.True(Room.doorController.transform.localScale.x < 0.2f);
 			Assert.True(Room.exitController.exit.activeSelf);
-			Assert.True(LoggedEvent("Level_Complete", "01") && LoggedEvent("Level_End", "01"));
-			Assert.Contains(FlurryAnalytics.Instance.events, e => e.name == "ActiveLevel_01" && e.ended);
+			Assert.True(LoggedEvent("Level_Complete", "02") && LoggedEvent("Level_End", "02"));
+			Assert.Contains(FlurryAnalytics.Instance.events, e => e.name == "ActiveLevel_02" && e.ended);
 
-			LevelManager.Inst.GetLevel(2).state = State.Locked;
+			LevelManager.Inst.GetLevel(3).state = State.Locked;
 			Room.DoorOpen();
-			Assert.Equal(State.Locked, LevelManager.Inst.GetLevel(2).state);
+			Assert.Equal(State.Locked, LevelManager.Inst.GetLevel(3).state);
 		}
 	}
 
@@ -106,10 +106,10 @@ public class LevelFlowTests
 	{
 		using (new GameFixture.Progress())
 		{
-			Enter(1);
+			Enter(2);
 			GameObject first = Room.gameObject;
 			OpenDoorAndLeave();
-			Assert.Equal(2, Room.levelId);
+			Assert.Equal(3, Room.levelId);
 			Assert.False(first);
 			Assert.Equal(1, Gui.gameScene.levelPanelController.levelContainer.childCount);
 
@@ -238,7 +238,7 @@ public class LevelFlowTests
 	{
 		string prefs = Path.Combine(GameFixture.PrefsDir, "progress");
 		Directory.CreateDirectory(prefs);
-		string first = GameFixture.RunProgram("wait 2\ntap PlayButton\ntap DoorTrigger\ntap ExitTrigger\nquit\n", prefs);
+		string first = GameFixture.RunProgram("wait 2\ntap PlayButton\ntap Key\ntap Slot1\ntap DoorTrigger\ntap ExitTrigger\nquit\n", prefs);
 		Assert.EndsWith("> tap ExitTrigger\nscene: GameScene\n  level: 02\n  door: closed | exit: hidden\n> quit\n", first);
 		string second = GameFixture.RunProgram("wait 2\ntap PlayButton\ntap GameMenuButton\ntap ExitLevelButton\n", prefs);
 		Assert.Contains("play: PLAY", second);

@@ -4,21 +4,25 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// A room a test builds as a level prefab holds its objects: a canvas of its own over the game's,
-/// with a background that keeps the pointer from the menus under it, taken down with the inventory
-/// when the test ends.
+/// A room a test builds as a level prefab holds its objects, with a background that keeps the
+/// pointer from what lies under it: over the current level, under the game's panels, when a level
+/// is shown, else on a canvas of its own over the menus. It is taken down when the test ends, with
+/// the level's inventory.
 /// </summary>
 public sealed class TestRoom : IDisposable
 {
 	public GameObject root;
+	readonly bool inLevel;
 
 	/// <summary>Builds the room's objects; their Awake runs once the build is done, as on load.</summary>
 	public TestRoom(Action<Transform> build)
 	{
+		inLevel = Managers.SceneManager.Inst.CurScene is GameScene;
 		EngineHost.Build(() =>
 		{
-			root = Build.Node("TestRoom", null, 300f, 500f, 600f, 1000f);
-			root.AddComponent<GraphicRaycaster>();
+			root = Build.Node("TestRoom", inLevel ? GameFixture.Gui.gameScene.levelPanelController.levelContainer : null, inLevel ? 0f : 300f, inLevel ? 0f : 500f, 600f, 1000f);
+			if (!inLevel)
+				root.AddComponent<GraphicRaycaster>();
 			Build.Image(root);
 			build(root.transform);
 		});
@@ -44,7 +48,8 @@ public sealed class TestRoom : IDisposable
 	public void Dispose()
 	{
 		UnityEngine.Object.Destroy(root);
-		InventoryManager.Inst.Reset();
+		if (inLevel)
+			InventoryManager.Inst.Reset();
 		GameFixture.Play(0.5f);
 	}
 }
