@@ -121,7 +121,7 @@ public static class Program
 				bool opened = level.doorController.transform.localScale.x < 0.99f;
 				sb.AppendLine("  door: " + (opened ? "open" : "closed") + " | exit: " + (level.exitController && level.exitController.exit.activeSelf ? "shown" : "hidden"));
 			}
-			string items = string.Join(", ", panel.inventoryController.slots.Where(s => s.Item).Select(s => s.Item.name));
+			string items = string.Join(", ", panel.inventoryController.slots.Where(s => s.Item).Select(s => s.Item.name + (s.IsActive ? " (selected)" : "")));
 			if (items.Length > 0)
 				sb.AppendLine("  inventory: " + items);
 			if (panel.pauseMenu.IsShowed)
