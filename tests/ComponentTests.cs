@@ -552,7 +552,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void KeypadOpensFromItsButtonClearsAWrongCodeAndSucceedsOnTheRightOne()
+	public void KeypadOpensFromItsButtonClearsAWrongCodeSucceedsOnTheRightOneAndHidesOnRestartAndLevelChange()
 	{
 		InGame(() =>
 		{
@@ -588,6 +588,13 @@ public class ComponentTests
 				EngineHost.KeyDown(KeyCode.Escape);
 				GameFixture.Play(1f);
 				GameFixture.Tap("RestartButton", 3f);
+				Assert.False(keyboard.isShowed);
+
+				Tap(button, 0.6f);
+				Assert.True(keyboard.isShowed);
+				LevelManager.Inst.CheckAndGoToNextLevel();
+				GameFixture.Play(3f);
+				Assert.Equal(2, LevelManager.Inst.CurLevel.id);
 				Assert.False(keyboard.isShowed);
 			}
 		});
