@@ -166,12 +166,6 @@ namespace UnityEngine
 			SendPhysicsMessage(a, "OnCollisionEnter2D", new Collision2D { gameObject = b });
 			SendPhysicsMessage(b, "OnCollisionEnter2D", new Collision2D { gameObject = a });
 		}
-
-		/// <summary>The scene's root objects, in order.</summary>
-		public static GameObject[] Roots()
-		{
-			return Engine.roots.Where(t => !t.go.asset).Select(t => t.go).ToArray();
-		}
 	}
 
 	internal static class Engine
@@ -227,11 +221,6 @@ namespace UnityEngine
 				found[name] = method;
 			}
 			return method;
-		}
-
-		internal static bool HasMessage(Component c, string name)
-		{
-			return c is MonoBehaviour && Message(c.GetType(), name) != null;
 		}
 
 		/// <summary>Calls a message if the class has it; an exception is logged, as Unity does.</summary>
@@ -376,12 +365,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == (object)owner && i.method == method);
+			invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -580,7 +564,6 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float timeScale = 1f;
 	}
 
 	public class YieldInstruction

@@ -29,11 +29,6 @@ namespace UnityEngine.Events
 			return persistent.Count;
 		}
 
-		public void RemoveAllListeners()
-		{
-			runtime.Clear();
-		}
-
 		/// <summary>Wires a call with a fixed argument, as the inspector does (e.g. SetActive(false)).</summary>
 		public void AddPersistentListener<TArg>(UnityAction<TArg> call, TArg argument)
 		{
@@ -93,11 +88,6 @@ namespace UnityEngine.Events
 			runtime.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			runtime.Remove(call);
-		}
-
 		/// <summary>Wires a call as a scene or prefab does in the inspector.</summary>
 		public void AddPersistentListener(UnityAction call)
 		{
@@ -116,11 +106,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call)
 		{
 			runtime.Add(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			runtime.Remove(call);
 		}
 
 		/// <summary>Wires a call that takes the event's argument, as a scene or prefab does.</summary>

@@ -161,16 +161,6 @@ namespace UnityEngine
 			Engine.CancelInvoke(this, methodName);
 		}
 
-		public void CancelInvoke()
-		{
-			Engine.CancelInvoke(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.IsInvoking(this, methodName);
-		}
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Engine.StartCoroutine(this, routine);
@@ -180,11 +170,6 @@ namespace UnityEngine
 		{
 			if (routine != null)
 				routine.done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
 		}
 	}
 

@@ -233,11 +233,6 @@ namespace UnityEngine
 			Values[key] = value;
 		}
 
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
-		}
-
 		public static void DeleteAll()
 		{
 			Values.Clear();
@@ -248,12 +243,6 @@ namespace UnityEngine
 			string folder = Path.GetDirectoryName(Path.GetFullPath(FilePath));
 			Directory.CreateDirectory(folder);
 			File.WriteAllLines(FilePath, Values.Select(p => p.Key + "\t" + p.Value));
-		}
-
-		/// <summary>Forgets what was read, so the next read loads the file again (a new run).</summary>
-		internal static void Reload()
-		{
-			values = null;
 		}
 	}
 
@@ -290,11 +279,6 @@ namespace UnityEngine
 			Engine.endOfFrame.Add(() => operation.isDone = true);
 			return operation;
 		}
-	}
-
-	public class TextAsset : Object
-	{
-		public string text = "";
 	}
 
 	public sealed class AudioClip : Object
