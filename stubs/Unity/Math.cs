@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static Vector2 zero => new Vector2(0f, 0f);
 		public static Vector2 one => new Vector2(1f, 1f);
 		public static Vector2 up => new Vector2(0f, 1f);
-		public static Vector2 right => new Vector2(1f, 0f);
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => MathF.Sqrt(x * x + y * y);
@@ -94,10 +93,7 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
-		public static Vector3 back => new Vector3(0f, 0f, -1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
-		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
 
 		public float sqrMagnitude => x * x + y * y + z * z;
@@ -358,14 +354,7 @@ namespace UnityEngine
 		}
 
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color clear => new Color(0f, 0f, 0f, 0f);
-		public static Color red => new Color(1f, 0f, 0f, 1f);
-		public static Color green => new Color(0f, 1f, 0f, 1f);
-		public static Color blue => new Color(0f, 0f, 1f, 1f);
-		public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
-		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-		public static Color grey => gray;
 
 		public static Color Lerp(Color x, Color y, float t)
 		{
@@ -395,9 +384,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = MathF.PI;
-		public const float Infinity = float.PositiveInfinity;
 		public const float Epsilon = float.Epsilon;
-		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
 
 		public static float Abs(float f) => Math.Abs(f);
@@ -408,74 +395,18 @@ namespace UnityEngine
 		public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
 		public static float Cos(float f) => MathF.Cos(f);
 		public static float Sin(float f) => MathF.Sin(f);
-		public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-		public static float Sqrt(float f) => MathF.Sqrt(f);
-		public static float Pow(float f, float p) => MathF.Pow(f, p);
-		public static float Sign(float f) => f >= 0f ? 1f : -1f;
-		public static float Floor(float f) => MathF.Floor(f);
-		public static float Round(float f) => MathF.Round(f);
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
-		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 		public static int RoundToInt(float f) => (int)MathF.Round(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-		public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
 		public static float Max(float a, float b) => a > b ? a : b;
-		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Min(float a, float b) => a < b ? a : b;
-		public static int Min(int a, int b) => a < b ? a : b;
-
-		public static float Max(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
-
-		public static float Min(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] < m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
 
 		public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Math.Abs(t - length);
-		}
 
 		public static float DeltaAngle(float current, float target)
 		{
 			float d = Repeat(target - current, 360f);
 			return d > 180f ? d - 360f : d;
-		}
-
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 		}
 	}
 
