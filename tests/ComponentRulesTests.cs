@@ -6,6 +6,7 @@ using UnityEngine;
 using Xunit;
 using static ComponentTests;
 using static TestRoom;
+using static GameFixture;
 using R = Condition.Requirement;
 
 /// <summary>The rules the level-building components rest on: requirement kinds, And/Or, a full

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 using static TestRoom;
+using static GameFixture;
 using R = Condition.Requirement;
 
 /// <summary>The components every level is built from, as a level prefab holds them, driven by the
@@ -45,20 +46,6 @@ public class ComponentTests
 	internal static AudioSource Sfx(string source)
 	{
 		return Build.Field<AudioSource>(SFXManager.Inst, source);
-	}
-
-	/// <summary>Enters level 1 through the game's flow (the inventory and the keypad are the game
-	/// scene's), runs the test there and leaves the same way, back to the main menu of a new game.</summary>
-	internal static void InGame(Action test)
-	{
-		int errors = EngineHost.errors.Count;
-		using (new GameFixture.Progress())
-		{
-			Managers.SceneManager.Inst.ChangeScene(1);
-			GameFixture.Play(3f);
-			test();
-			Assert.Equal(errors, EngineHost.errors.Count);
-		}
 	}
 
 	[Fact]

@@ -578,10 +578,8 @@ public class DragGestureTests
 	{
 		RubListenner glass = null;
 		InventoryItem cloth = null;
-		using (new GameFixture.Progress())
+		GameFixture.InGame(() =>
 		{
-			Managers.SceneManager.Inst.ChangeScene(1);
-			GameFixture.Play(3f);
 			using (Room(t =>
 			{
 				cloth = Piece<InventoryItem>(t, 0f, 300f);
@@ -606,7 +604,7 @@ public class DragGestureTests
 				EngineHost.PointerUp(At(glass, 0f, 150f));
 				Assert.Equal(0.03f, glass.Percent, 3);
 			}
-		}
+		});
 	}
 
 	[Fact]

@@ -75,6 +75,20 @@ public class GameFixture
 		}
 	}
 
+	/// <summary>Enters level 1 through the game's flow (the inventory and the keypad are the game
+	/// scene's), runs the test there, sees it log no error and leaves as Progress does.</summary>
+	public static void InGame(Action test)
+	{
+		int errors = EngineHost.errors.Count;
+		using (new Progress())
+		{
+			Managers.SceneManager.Inst.ChangeScene(1);
+			Play(3f);
+			test();
+			Assert.Equal(errors, EngineHost.errors.Count);
+		}
+	}
+
 	/// <summary>Runs the start command's program in its own process with a save folder and typed
 	/// input, and returns what it prints.</summary>
 	public static string RunProgram(string input, string prefsDir, bool debug = false)
