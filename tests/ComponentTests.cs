@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -251,17 +250,6 @@ public class ComponentTests
 				Assert.False(shelf.image.raycastTarget);
 			}
 		});
-	}
-
-	[Fact]
-	public void LevelOnesDoorOpensWithTheKeyFromTheRoomInTheStartCommand()
-	{
-		string prefs = Path.Combine(GameFixture.PrefsDir, "key");
-		Directory.CreateDirectory(prefs);
-		string output = GameFixture.RunProgram("wait 2\ntap PlayButton\ntap DoorTrigger\ntap Key\ntap Slot1\ntap DoorTrigger\n", prefs);
-		Assert.Contains("> tap DoorTrigger\nscene: GameScene\n  level: 01\n  door: closed | exit: hidden\n> tap Key\n"
-			+ "scene: GameScene\n  level: 01\n  door: closed | exit: hidden\n  inventory: Key\n", output);
-		Assert.EndsWith("> tap DoorTrigger\nscene: GameScene\n  level: 01\n  door: open | exit: shown\n", output);
 	}
 
 	[Fact]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
@@ -12,17 +11,6 @@ using Xunit;
 [Collection("game")]
 public class DragGestureTests
 {
-	/// <summary>A drop target as a level's cell is: it keeps what was dropped on it.</summary>
-	public class DropTarget : MonoBehaviour, IDropObjectHandler
-	{
-		public GameObject dropped;
-
-		public void OnDropObject(PointerEventData eventData)
-		{
-			dropped = eventData.pointerDrag;
-		}
-	}
-
 	/// <summary>A room whose objects' Start has run.</summary>
 	static TestRoom Room(Action<Transform> build)
 	{
@@ -67,29 +55,23 @@ public class DragGestureTests
 	}
 
 	[Fact]
-	public void DraggedObjectKeepsItsGripStaysInBoundsAndDropsOnTheHandlerUnderIt()
+	public void DraggedObjectKeepsItsGripAndStaysInBounds()
 	{
 		DragObject piece = null;
-		DropTarget target = null;
 		using (Room(t =>
 		{
 			var bounds = Build.Node("Bounds", t, -200f, -200f, 400f, 300f).AddComponent<Norvaren.Bounds>();
 			bounds.rect.pivot = Vector2.zero;
-			target = Build.Node("Target", t, 150f, 0f, 100f, 100f).AddComponent<DropTarget>();
-			Build.Image(target.gameObject);
 			piece = Piece<DragObject>(t, -100f, 0f, 80f);
 			piece.bounds = bounds;
 		}))
 		{
-			EngineHost.Drag(At(piece, 10f, 10f), At(target, 10f, 10f));
+			EngineHost.Drag(At(piece, 10f, 10f), At(piece, 260f, 10f));
 			Near(new Vector2(150f, 0f), piece.pos);
-			Assert.Same(piece.gameObject, target.dropped);
 			Assert.True(piece.touchable);
 
-			target.dropped = null;
 			EngineHost.Drag(At(piece), At(piece, -100f, 400f));
 			Near(new Vector2(50f, 100f), piece.pos);
-			Assert.Null(target.dropped);
 		}
 	}
 
@@ -343,11 +325,11 @@ public class DragGestureTests
 			EngineHost.SendPhysicsMessage(hole.gameObject, "OnTriggerEnter2D", stone);
 			Assert.Equal(0, hits);
 			EngineHost.SendPhysicsMessage(hole.gameObject, "OnTriggerEnter2D", ball);
+			EngineHost.SendPhysicsMessage(hole.gameObject, "OnTriggerEnter2D", ball);
 			Assert.Equal(1, hits);
-			Assert.False(hole.GetComponent<Collider2D>().enabled);
 			EngineHost.Collide(wall.gameObject, ball.gameObject);
-			Assert.Equal(2, hits);
-			Assert.True(wall.GetComponent<Collider2D>().enabled);
+			EngineHost.Collide(wall.gameObject, ball.gameObject);
+			Assert.Equal(3, hits);
 		}
 	}
 

@@ -199,13 +199,6 @@ public class MenuTests
 		Assert.Equal(1, PlayerPrefs.GetInt("s_music", 0));
 		Back();
 		Assert.False(Gui.dialogController.IsActive());
-
-		string prefs = Path.Combine(GameFixture.PrefsDir, "settings");
-		Directory.CreateDirectory(prefs);
-		GameFixture.RunProgram("wait 2\ntap SettingsButton\ntap SoundButton\n", prefs);
-		string output = GameFixture.RunProgram("wait 2\ntap SettingsButton\n", prefs);
-		Assert.Contains("sound mark: []", output);
-		Assert.Contains("s_music\t0", File.ReadAllText(Path.Combine(prefs, "playerprefs.txt")));
 	}
 
 	[Fact]

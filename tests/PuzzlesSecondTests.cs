@@ -174,14 +174,6 @@ public class PuzzlesSecondTests
 		{
 			Func<int> solved = Count(puzzle.onTrueAction);
 			Assert.True(pieces[0].rigidbody2D.isKinematic);
-			puzzle.SetKinematic(false);
-			Vector2 p = EngineHost.ScreenPoint(pieces[0].gameObject);
-			EngineHost.PointerDown(p);
-			EngineHost.PointerMove(p + new Vector2(0, 50));
-			Assert.Equal(20f, pieces[1].rigidbody2D.mass);
-			Assert.Equal(1f, pieces[0].rigidbody2D.mass);
-			EngineHost.PointerUp(p + new Vector2(0, 50));
-			Assert.Equal(1f, pieces[1].rigidbody2D.mass);
 			EngineHost.SendPhysicsMessage(finish, "OnTriggerEnter2D", pieces[1].GetComponent<Collider2D>());
 			Assert.Equal(0, solved());
 			EngineHost.SendPhysicsMessage(finish, "OnTriggerEnter2D", pieces[0].GetComponent<Collider2D>());

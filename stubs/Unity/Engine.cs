@@ -152,9 +152,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends a 2D physics message (OnTriggerEnter2D, OnCollisionEnter2D) to the
-		/// components of an object, as the physics engine does when two colliders meet.</summary>
+		/// components of an object, as the physics engine does when two colliders meet. An object
+		/// without an enabled Collider2D gets none.</summary>
 		public static void SendPhysicsMessage(GameObject go, string message, object argument)
 		{
+			Collider2D collider = go.GetComponent<Collider2D>();
+			if (collider == null || !collider.isActiveAndEnabled)
+				return;
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
 				if (mb.isActiveAndEnabled)
 					Engine.Send(mb, message, argument);

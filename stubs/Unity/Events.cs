@@ -103,11 +103,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0> call)
-		{
-			runtime.Add(call);
-		}
-
 		/// <summary>Wires a call that takes the event's argument, as a scene or prefab does.</summary>
 		public void AddPersistentListener(UnityAction<T0> call)
 		{

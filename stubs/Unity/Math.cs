@@ -24,15 +24,6 @@ namespace UnityEngine
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => MathF.Sqrt(x * x + y * y);
 
-		public Vector2 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
-			}
-		}
-
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
@@ -54,9 +45,7 @@ namespace UnityEngine
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
@@ -108,20 +97,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float d = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (d < 1e-15f)
-			{
-				return 0f;
-			}
-			return MathF.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-		}
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
@@ -131,7 +108,6 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
@@ -300,14 +276,6 @@ namespace UnityEngine
 
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
-		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-			return dot > 0.999999f ? 0f : MathF.Acos(dot) * 2f * Mathf.Rad2Deg;
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(
@@ -324,9 +292,6 @@ namespace UnityEngine
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
 		public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
 		public override bool Equals(object obj) => obj is Quaternion q && Equals(q);
@@ -349,23 +314,8 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color white => new Color(1f, 1f, 1f, 1f);
 		public static Color clear => new Color(0f, 0f, 0f, 0f);
-
-		public static Color Lerp(Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
-
-		public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
-		public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-		public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-		public static Color operator *(float d, Color c) => c * d;
 
 		public static bool operator ==(Color x, Color y)
 		{
@@ -399,7 +349,6 @@ namespace UnityEngine
 		public static int RoundToInt(float f) => (int)MathF.Round(f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Max(float a, float b) => a > b ? a : b;
-		public static float Min(float a, float b) => a < b ? a : b;
 
 		public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
 
@@ -427,12 +376,6 @@ namespace UnityEngine
 		public float width { get => _width; set => _width = value; }
 		public float height { get => _height; set => _height = value; }
 
-		public Vector2 position
-		{
-			get => new Vector2(_x, _y);
-			set { _x = value.x; _y = value.y; }
-		}
-
 		public Vector2 size
 		{
 			get => new Vector2(_width, _height);
@@ -452,10 +395,7 @@ namespace UnityEngine
 
 	public struct Matrix4x4
 	{
-		public float m00, m01, m02, m03;
-		public float m10, m11, m12, m13;
-		public float m20, m21, m22, m23;
-		public float m30, m31, m32, m33;
+		public float m00, m11, m22, m33;
 
 		public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
 	}
@@ -465,8 +405,6 @@ namespace UnityEngine
 		static readonly System.Random rng = new System.Random();
 
 		public static float value => (float)rng.NextDouble();
-		public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
-		public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
 	}
 
 	public struct Keyframe
@@ -537,6 +475,5 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position;
-		public int fingerId;
 	}
 }

@@ -58,11 +58,6 @@ namespace UnityEngine
 			Engine.ScheduleDestroy(obj, 0f);
 		}
 
-		public static void Destroy(Object obj, float t)
-		{
-			Engine.ScheduleDestroy(obj, t);
-		}
-
 		public static void DestroyObject(Object obj)
 		{
 			Engine.ScheduleDestroy(obj, 0f);
@@ -182,10 +177,6 @@ namespace UnityEngine
 		internal bool destroyPending;
 		internal Transform transformComponent;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, new Type[0])
 		{
 		}
@@ -248,9 +239,8 @@ namespace UnityEngine
 				return transformComponent;
 			}
 			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-					if (required != null && GetComponent(required) == null)
-						AddComponent(required);
+				if (GetComponent(require.m_Type0) == null)
+					AddComponent(require.m_Type0);
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.go = this;
 			components.Add(component);
@@ -310,17 +300,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 
 		public RequireComponent(Type requiredComponent)
 		{
 			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
 		}
 	}
 

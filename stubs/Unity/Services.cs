@@ -16,7 +16,7 @@ namespace UnityEngine
 		{
 			string line = kind + (message == null ? "Null" : message.ToString());
 			EngineHost.log.Add(line);
-			if (kind != "")
+			if (kind == "Error: " || kind == "Exception: ")
 				EngineHost.errors.Add(line);
 			if (EngineHost.logWriter != null)
 				EngineHost.logWriter.WriteLine("[log] " + line);
@@ -34,9 +34,7 @@ namespace UnityEngine
 
 		public static void LogWarning(object message)
 		{
-			EngineHost.log.Add("Warning: " + message);
-			if (EngineHost.logWriter != null)
-				EngineHost.logWriter.WriteLine("[log] Warning: " + message);
+			Write("Warning: ", message);
 		}
 
 		public static void LogError(object message)
@@ -62,27 +60,11 @@ namespace UnityEngine
 		WP8Player = 20
 	}
 
-	public enum SystemLanguage
-	{
-		English = 10,
-		Russian = 30
-	}
-
 	public static class Application
 	{
 		public static RuntimePlatform platform
 		{
 			get { return RuntimePlatform.LinuxPlayer; }
-		}
-
-		public static bool isPlaying
-		{
-			get { return true; }
-		}
-
-		public static SystemLanguage systemLanguage
-		{
-			get { return SystemLanguage.English; }
 		}
 
 		public static int targetFrameRate = -1;
