@@ -284,12 +284,6 @@ namespace DG.Tweening
 			return snapping ? new Vector3(MathF.Round(v.x), MathF.Round(v.y), MathF.Round(v.z)) : v;
 		}
 
-		static float DeltaAngle(float from, float to)
-		{
-			float d = ((to - from) % 360f + 360f) % 360f;
-			return d > 180f ? d - 360f : d;
-		}
-
 		public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
 			return new TweenerCore<Vector3, Vector3, VectorOptions>(target, () => target.position, v => target.position = Snap(v, snapping), endValue, duration);
@@ -410,7 +404,7 @@ namespace DG.Tweening
 				}, endValue, duration);
 			if (mode == RotateMode.Fast)
 			{
-				t.fixEnd = (s, e) => new Vector3(s.x + DeltaAngle(s.x, e.x), s.y + DeltaAngle(s.y, e.y), s.z + DeltaAngle(s.z, e.z));
+				t.fixEnd = (s, e) => new Vector3(s.x + Mathf.DeltaAngle(s.x, e.x), s.y + Mathf.DeltaAngle(s.y, e.y), s.z + Mathf.DeltaAngle(s.z, e.z));
 			}
 			return t;
 		}

@@ -649,13 +649,13 @@ namespace DG.Tweening
 			}
 			else if (typeof(T) == typeof(Vector2))
 			{
-				lerp = (Func<Vector2, Vector2, float, Vector2>)((a, b, f) => new Vector2(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f));
-				add = (Func<Vector2, Vector2, Vector2>)((a, b) => new Vector2(a.x + b.x, a.y + b.y));
+				lerp = (Func<Vector2, Vector2, float, Vector2>)((a, b, f) => a + (b - a) * f);
+				add = (Func<Vector2, Vector2, Vector2>)((a, b) => a + b);
 			}
 			else if (typeof(T) == typeof(Vector3))
 			{
-				lerp = (Func<Vector3, Vector3, float, Vector3>)((a, b, f) => new Vector3(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f, a.z + (b.z - a.z) * f));
-				add = (Func<Vector3, Vector3, Vector3>)((a, b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z));
+				lerp = (Func<Vector3, Vector3, float, Vector3>)((a, b, f) => a + (b - a) * f);
+				add = (Func<Vector3, Vector3, Vector3>)((a, b) => a + b);
 			}
 			else if (typeof(T) == typeof(Color))
 			{

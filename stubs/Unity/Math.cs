@@ -158,18 +158,10 @@ namespace UnityEngine
 		// Unity order: Z first, then X, then Y (q = qY * qX * qZ); angles in degrees.
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			return AxisRotation(0, y) * AxisRotation(1, x) * AxisRotation(2, z);
+			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		}
 
 		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
-
-		static Quaternion AxisRotation(int axis, float degrees)
-		{
-			double half = degrees * Math.PI / 360.0;
-			float s = (float)Math.Sin(half);
-			float c = (float)Math.Cos(half);
-			return axis == 0 ? new Quaternion(0f, s, 0f, c) : axis == 1 ? new Quaternion(s, 0f, 0f, c) : new Quaternion(0f, 0f, s, c);
-		}
 
 		public Vector3 eulerAngles
 		{
