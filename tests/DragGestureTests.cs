@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
+using static ComponentTests;
 
 /// <summary>
 /// The generic drag, physics, gesture and sensor components, built as a level prefab holds them
@@ -28,11 +29,6 @@ public class DragGestureTests
 	static Vector2 At(Component c, float dx = 0f, float dy = 0f)
 	{
 		return EngineHost.ScreenPoint(c.gameObject) + new Vector2(dx, dy);
-	}
-
-	static void Near(Vector2 expected, Vector2 actual)
-	{
-		Assert.True(Vector2.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
 	}
 
 	static void ReleaseSensors()

@@ -9,7 +9,7 @@ using static TestRoom;
 [Collection("game")]
 public class PuzzlesFirstTests
 {
-	static void Tap(Component c, float seconds = 0.5f)
+	internal static void Tap(Component c, float seconds = 0.5f)
 	{
 		EngineHost.Tap(c.gameObject);
 		GameFixture.Play(seconds);

@@ -24,10 +24,7 @@ public class PuzzlesSecondTests
 	static void Tap(params Component[] targets)
 	{
 		foreach (Component c in targets)
-		{
-			EngineHost.Tap(c.gameObject);
-			GameFixture.Play(0.5f);
-		}
+			PuzzlesFirstTests.Tap(c);
 	}
 
 	static void Swipe(Component c, float dx, float dy)
