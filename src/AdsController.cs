@@ -233,8 +233,8 @@ public class AdsController
     {
         if (!isPaused)
         {
-            // Either the shown or the finished flag triggers the close, so a reward is granted
-            // even if only the finish callback arrived.
+            // Either the shown or the finished flag triggers the close; the reward follows the
+            // finished flag alone.
             if (isRewardedVideoAdsShowed || isRewardedVideoAdsFinished)
                 OnRewardedVideoAdsClosed();
         }
@@ -264,12 +264,12 @@ public class AdsController
 
     public void OnRewardedVideoAdsClosed()
     {
+        bool finished = isRewardedVideoAdsFinished;
         isRewardedVideoAdsShowed = false;
         isRewardedVideoAdsFinished = false;
 
-        // Always passes true, so every closed rewarded video is reported to LevelManager as
-        // rewarded.
-        Singleton<LevelManager>.Inst.OnRewardedVideoAdsClosed(true);
+        // Only a video watched to its end is reported to LevelManager as rewarded.
+        Singleton<LevelManager>.Inst.OnRewardedVideoAdsClosed(finished);
     }
 
     public void OnApplicationPause(bool pauseStatus)

@@ -197,6 +197,9 @@ public class LevelManager : Singleton< LevelManager > {
         if(success) {
             GoToNextLevel();
         }
+        else {
+            Singleton<GUIManager>.Inst.controller.loadingPanel.Hide(null, true);
+        }
     }
 
     public void OnInterstitialAdsClosed() {

@@ -23,6 +23,12 @@ public class LevelResourcesHelper
     /// </summary>
     public IEnumerator LoadLevelSmart(Level targetLevel, CallbackAction onLevelLoadedAction = null)
     {
+        // A load in progress has set levelPrefabs before its prefabs arrive, so it is waited for.
+        while (isLoading)
+        {
+            yield return null;
+        }
+
         bool isLevelLoaded = IsLevelPrefabsLoaded(targetLevel);
 
         if (isLevelLoaded == false)

@@ -105,9 +105,7 @@ public class Log {
 
 	private static void printToConsole(string str, string tag = null){
 		if (tag == null) {
-			// The message itself is the format string here, so literal braces in it must be
-			// doubled. The tagged branch passes it as an argument instead.
-			Debug.LogFormat (str);
+			Debug.Log (str);
 		} else {
 			Debug.LogFormat ("[{1}] {0}", str,tag);
 		}

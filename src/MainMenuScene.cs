@@ -26,7 +26,6 @@ public class MainMenuScene : Scene {
 	public void Initialize() {
 		showTween = canvasGroup.DOFade(1, 0.4f)
 		                       .SetEase(Ease.OutSine)
-		                       .From()
 		                       .OnPlay(() => {
 				// Buttons grow in parallel with the fade; hiding shrinks them faster (0.3 s) than
 				// the 0.4 s fade.

@@ -117,6 +117,8 @@ public class SFXManager : Singleton<SFXManager>
 
     public void PlayBgMusic()
     {
+        // A pause still fading out is stopped, so its completion can't pause the music again.
+        bgMusicAudio.DOKill();
         bgMusicAudio.Play();
         // Fades to the scaled maximum, e.g. 0.6 max × 0.5 setting = 0.3, over half a second.
         bgMusicAudio.DOFade(bgMusicMaxVolume * bgVolumeMultiplier, 0.5f);
@@ -144,6 +146,9 @@ public class SFXManager : Singleton<SFXManager>
         }
         else if (bgLevelAudio.clip == clip)
         {
+            // A fade still running is finished first, so a pending pause pauses now and is
+            // resumed below instead of pausing the ambience after it.
+            bgLevelAudio.DOKill(true);
             if (bgLevelAudio.isPlaying)
             {
                 // The same clip is already playing, so dip to 0.4 and yoyo back to the starting
@@ -182,6 +187,7 @@ public class SFXManager : Singleton<SFXManager>
     /// </summary>
     public void PlayAudio(AudioSource audio, float fadeDuration)
     {
+        audio.DOKill();
         audio.Play();
         audio.DOFade(1.0f, fadeDuration).SetEase(Ease.OutSine);
     }

@@ -667,6 +667,12 @@ public class ComponentTests
 		GameFixture.Play(0.6f);
 		Assert.True(music.isPlaying);
 		Assert.Equal(0.6f, music.volume, 3);
+		sfx.PauseBgMusic();
+		GameFixture.Play(0.2f);
+		sfx.PlayBgMusic();
+		GameFixture.Play(0.6f);
+		Assert.True(music.isPlaying);
+		Assert.Equal(0.6f, music.volume, 3);
 
 		sfx.PlayLevelBg(wind);
 		GameFixture.Play(1.1f);
@@ -680,6 +686,12 @@ public class ComponentTests
 		sfx.PauseLevelBg();
 		GameFixture.Play(0.4f);
 		Assert.False(ambience.isPlaying);
+		sfx.PlayLevelBg(rain);
+		GameFixture.Play(1.1f);
+		Assert.True(ambience.isPlaying);
+		Assert.Equal(1f, ambience.volume, 3);
+		sfx.PauseLevelBg();
+		GameFixture.Play(0.1f);
 		sfx.PlayLevelBg(rain);
 		GameFixture.Play(1.1f);
 		Assert.True(ambience.isPlaying);

@@ -154,6 +154,18 @@ public class LevelFlowTests
 	}
 
 	[Fact]
+	public void ASecondLoadOfALevelStillLoadingWaitsForItsPrefabs()
+	{
+		var helper = new LevelResourcesHelper();
+		Level level = LevelManager.Inst.GetLevel(5);
+		bool loaded = false;
+		LevelManager.Inst.StartCoroutine(helper.LoadLevelSmart(level));
+		LevelManager.Inst.StartCoroutine(helper.LoadLevelSmart(level, () => loaded = helper.GetLevelPrefaps().levelPrefab != null && helper.GetLevelPrefaps().exitPrefab != null));
+		GameFixture.Play(1f);
+		Assert.True(loaded);
+	}
+
+	[Fact]
 	public void PauseMenuOpensClosesRestartsAndLeavesTheLevel()
 	{
 		using (new GameFixture.Progress())
@@ -196,6 +208,14 @@ public class LevelFlowTests
 			GameFixture.Tap("HelpButton");
 			GameFixture.Tap("HelpSkipButton");
 			Assert.Equal("Watch a Video?", dialog.headerText.text);
+			AndroidAppodealClient.watchVideoToEnd = false;
+			GameFixture.Tap("DialogButton1", 3f);
+			AndroidAppodealClient.watchVideoToEnd = true;
+			Assert.Equal(3, Room.levelId);
+			Assert.False(Gui.loadingPanel.IsActive);
+			Appodeal.cache(Appodeal.REWARDED_VIDEO);
+			GameFixture.Tap("HelpButton");
+			GameFixture.Tap("HelpSkipButton");
 			GameFixture.Tap("DialogButton1", 3f);
 			Assert.Contains(Appodeal.REWARDED_VIDEO, AndroidAppodealClient.shown);
 			Assert.Equal(4, Room.levelId);

@@ -40,7 +40,15 @@ public class MenuTests
 		GameFixture.Tap("LevelsButton");
 		Assert.Same(Gui.stages, Current);
 		Assert.Equal(1f, Gui.menuPanel.backButton.color.a, 2);
-		GameFixture.Tap("BackButton");
+		EngineHost.Tap(GameObject.Find("BackButton"));
+		bool fadesIn = false;
+		for (int frame = 0; frame < 45; frame++)
+		{
+			EngineHost.Frame(1f / 30f);
+			fadesIn |= Gui.mainMenu.canvasGroup.alpha > 0.1f && Gui.mainMenu.canvasGroup.alpha < 0.9f;
+		}
+		Assert.True(fadesIn);
+		Assert.Equal(1f, Gui.mainMenu.canvasGroup.alpha, 2);
 		Assert.Same(Gui.mainMenu, Current);
 		Assert.Equal(0f, Gui.menuPanel.backButton.color.a, 2);
 
@@ -228,5 +236,22 @@ public class MenuTests
 		Assert.DoesNotContain("debug panel", GameFixture.RunProgram("wait 2\n", prefs));
 		string output = GameFixture.RunProgram("wait 2\ntap LevelsButton\n", prefs, true);
 		Assert.Matches("debug panel: \\d+ fps \\| log: isPrevSceneActive: True", output);
+	}
+
+	[Fact]
+	public void LogWritesUntaggedTextWithBracesAsItIs()
+	{
+		Config.Inst.logToConsole = true;
+		try
+		{
+			Log.log("Rect {x:0}");
+			Log.endLine("{");
+			Log.printLines();
+		}
+		finally
+		{
+			Config.Inst.logToConsole = false;
+		}
+		Assert.True(Logged("Rect {x:0}") && Logged("{\n"));
 	}
 }

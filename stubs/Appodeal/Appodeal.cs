@@ -3,8 +3,8 @@
 // project's AppodealAdsClientFactory to AndroidAppodealClient, which keeps which ad types are
 // cached (cache loads one at once; none is cached before) and shows a cached ad at once. As on a
 // device, a shown interstitial or video covers the game: the app is paused while it shows, the
-// listener hears it shown (and a video finished), and on a later frame the ad closes and the app
-// resumes.
+// listener hears it shown (and a video finished, unless watchVideoToEnd is false: the player closes
+// it early), and on a later frame the ad closes and the app resumes.
 using System.Collections.Generic;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
@@ -140,6 +140,9 @@ namespace AppodealAds.Unity.Android
 		/// <summary>The ad types shown so far, in order (a banner stays shown).</summary>
 		public static readonly List<int> shown = new List<int>();
 
+		/// <summary>Whether the player watches a shown video to its end; false closes it early.</summary>
+		public static bool watchVideoToEnd = true;
+
 		public void initialize(string appKey, int adTypes)
 		{
 			initializedTypes = adTypes;
@@ -176,7 +179,8 @@ namespace AppodealAds.Unity.Android
 			if (rewarded)
 			{
 				rewardedVideoListener.onRewardedVideoShown();
-				rewardedVideoListener.onRewardedVideoFinished(1, "skip");
+				if (watchVideoToEnd)
+					rewardedVideoListener.onRewardedVideoFinished(1, "skip");
 			}
 			else
 				interstitialListener.onInterstitialShown();

@@ -29,7 +29,7 @@ namespace UnityEngine
 
 		public static void LogFormat(string format, params object[] args)
 		{
-			Write("", args.Length == 0 ? format : string.Format(format, args));
+			Write("", string.Format(format, args));
 		}
 
 		public static void LogWarning(object message)

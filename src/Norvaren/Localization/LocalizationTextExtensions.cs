@@ -19,9 +19,9 @@ namespace Norvaren.Localization
 			if (text.horizontalOverflow != HorizontalWrapMode.Wrap)
 			{
 				// If text width is greater than the transform width then scaling the text to fit the transform width
-				if (text.preferredWidth > ((RectTransform)text.transform).sizeDelta.x)
+				if (text.preferredWidth > ((RectTransform)text.transform).rect.width)
 				{
-					var transformSizeDelta = ((RectTransform)text.transform).sizeDelta.x;
+					var transformSizeDelta = ((RectTransform)text.transform).rect.width;
 					float scaleAmount = transformSizeDelta / text.preferredWidth;
 
 					var scale = text.transform.localScale;
