@@ -106,8 +106,7 @@ public class Bind : Element
 
 		if (bindScale)
 		{
-			// The Vector2 conversion resets scale.z to 0 when the result is assigned back.
-			var scale = (Vector2)rect.localScale;
+			var scale = rect.localScale;
 			if (percent == 1)
 			{
 				if (bindX) scale.x = targetRect.localScale.x + deltaScale.x;

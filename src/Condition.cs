@@ -114,7 +114,7 @@ public class Condition : ConditionBase
                         return condition == Condition.True ? active : !active;
 
                     case Type.ScriptEnabled:
-                        bool isScriptEnabled = target;
+                        bool isScriptEnabled = target && ((Behaviour)target).enabled;
                         return condition == Condition.True ? isScriptEnabled : !isScriptEnabled;
 
                     case Type.ValueRect:
@@ -160,7 +160,7 @@ public class Condition : ConditionBase
 
                         if (rectValue)
                         {
-                            Rect rect = selfT.rect;
+                            Rect rect = rectValue.rect;
                             bounds = new Vector4(rect.x, rect.y, rect.xMax, rect.yMax);
                             pos = selfT.anchoredPosition;
                         }
@@ -396,9 +396,6 @@ public class Condition : ConditionBase
 
     private void OnFalseAction()
     {
-        // GetPersistentEventCount counts only listeners assigned in the inspector, so listeners
-        // added at runtime fire only when at least one persistent listener exists.
-        if (onFalseAction.GetPersistentEventCount() > 0)
-            onFalseAction.Invoke();
+        onFalseAction.Invoke();
     }
 }

@@ -12,12 +12,7 @@ public abstract class ConditionBase : Element
     [ContextMenu("OnTrueAction")]
     public virtual void OnConditionTrueAction()
     {
-        // Invoke is skipped when no listener is set up in the Inspector; listeners added in code
-        // alone never run.
-        if ( onTrueAction.GetPersistentEventCount() > 0)
-        {
-            onTrueAction.Invoke();
-        }
+        onTrueAction.Invoke();
     }
 
     [ContextMenu("CheckCondition")]

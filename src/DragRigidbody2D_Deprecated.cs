@@ -19,7 +19,7 @@ public class DragRigidbody2D_Deprecated : DragBase
 
     public override void BreakDragging()
     {
-
+        onHandleEndDrag();
     }
 
     public void InitRigidBody()

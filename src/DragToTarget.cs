@@ -22,10 +22,10 @@ public class DragToTarget : ConditionBase, IEndDragHandler {
 	public override bool IsTrueCondition () {
 
 		if (!isChecked) {
-			isChecked = true;
-            // The first check caches its result, so later calls return the same answer even if the
-            // object is moved again.
+            // Only a true result is kept, so once on target later calls stay true even if the
+            // object is moved again, while a miss is checked again on the next drop.
             isComplete = Vector2.Distance(rect.anchoredPosition, Vector2.zero) <= distance;
+			isChecked = isComplete;
 		}
 
 		return isComplete;
@@ -43,7 +43,7 @@ public class DragToTarget : ConditionBase, IEndDragHandler {
             if (doMove == 0) {
                 rect.anchoredPosition = Vector2.zero;
             } else {
-                rect.DOLocalMove(Vector3.zero, doMove).SetEase(Ease.InSine);
+                rect.DOAnchorPos(Vector2.zero, doMove).SetEase(Ease.InSine);
             }
 		}
 

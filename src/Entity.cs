@@ -57,9 +57,7 @@ public class Entity : Touchable, IPointerDownHandler, IPointerClickHandler
     public void OnPointerDown(PointerEventData eventData)
     {
         // Runs on press only when onClick is off, so each tap invokes onTouch once.
-        // GetPersistentEventCount counts only inspector-set listeners, so listeners added only
-        // through AddListener never fire.
-        if (!ignoreTouchEvents && !onClick &&  onTouch.GetPersistentEventCount() > 0)
+        if (!ignoreTouchEvents && !onClick)
             onTouch.Invoke();
     }
 
@@ -70,7 +68,7 @@ public class Entity : Touchable, IPointerDownHandler, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         // Runs after press and release on this entity, only when onClick is on.
-        if (!ignoreTouchEvents && onClick && onTouch.GetPersistentEventCount() > 0)
+        if (!ignoreTouchEvents && onClick)
             onTouch.Invoke();
     }
     #endregion

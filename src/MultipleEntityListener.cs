@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -11,6 +12,7 @@ public class MultipleEntityListener : EntityListener
     public UnityEvent AfterLastAction;
 
     int calledActionsCount;
+    HashSet<Entity> calledEntities = new HashSet<Entity>();
     int currentActionsIndex;
 
     internal override void CheckForAction(Entity entity)
@@ -23,10 +25,9 @@ public class MultipleEntityListener : EntityListener
                     currentActionsIndex = i;
 
                     EntityAction(entity);
-                    calledActionsCount++;
-                    // Counts every match, including repeats of the same entity, so touching one
-                    // target n times also fires AfterLastAction.
-                    if (calledActionsCount == n)
+                    // Only the first match of each target counts, so AfterLastAction waits until
+                    // every target has been reached.
+                    if (calledEntities.Add(entity) && ++calledActionsCount == n)
                     {
                         touchable = false;
                         AfterLastAction.Invoke();

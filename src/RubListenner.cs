@@ -102,13 +102,14 @@ public class RubListenner : Element, IPointerEnterHandler, IPointerExitHandler
 			}
 			else
 			{
-				// All touches share prevPos, so two fingers resting at different spots both count
-				// every frame.
+				// Only a moving finger rubs: touches share prevPos, so fingers resting at different
+				// spots would otherwise count every frame.
 				var touches = Input.touches;
 				for (int i = 0; i < touches.Length; i++)
 				{
 					var touch = touches [i];
-					Check(touch.position);
+					if (touch.phase == TouchPhase.Moved)
+						Check(touch.position);
 				}
 			}
 		}

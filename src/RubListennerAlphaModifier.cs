@@ -43,9 +43,8 @@ public class RubListennerAlphaModifier : Element {
     {
         float percent = rubListenner.Percent;
 
-        // At 100% rubbing the alpha is no longer updated, so it stays at the value from the last
-        // frame below 1 rather than exactly targetValue.
-        if (percent < 1)
+        // Percent is clamped to 0..1, so at 100% rubbing the alpha reaches targetValue.
+        if (percent <= 1)
         {
             float newAlfa;
             if (startValue == 0 && targetValue == 1)

@@ -83,6 +83,8 @@ public class ComponentRulesTests
 			Assert.True(Check(R.Type.PositionRange, box, R.Condition.True, r => { r.value = new Vector2(0f, 60f); r.checkX = true; }));
 			Assert.False(Check(R.Type.PositionRange, box, R.Condition.True, r => { r.value = new Vector2(0f, 60f); r.checkY = true; }));
 			Assert.True(Check(R.Type.PositionRange, box, R.Condition.False, r => { r.value = new Vector2(0f, 40f); r.checkX = true; }));
+			mark.sizeDelta = new Vector2(300f, 300f);
+			Assert.True(Check(R.Type.PositionRange, box, R.Condition.True, r => r.rectValue = mark));
 
 			Assert.True(Check(R.Type.Touchable, box));
 			box.DisableTouch();
@@ -101,6 +103,8 @@ public class ComponentRulesTests
 			var fromValue = new R { type = R.Type.ObjectActive, targetFromValue = true };
 			fromValue.Initialize(box.rect);
 			Assert.Same(mark, fromValue.target);
+			value.enabled = false;
+			Assert.True(Check(R.Type.ScriptEnabled, value, R.Condition.False));
 			UnityEngine.Object.Destroy(value);
 			GameFixture.Play(0.1f);
 			Assert.False(Check(R.Type.ScriptEnabled, value));

@@ -58,7 +58,9 @@ public class ComponentTests
 			click.onClick = true;
 		}))
 		{
-			Func<int> pressed = Count(press.onTouch), clicked = Count(click.onTouch);
+			int clicks = 0;
+			click.onTouch.AddListener(() => clicks++);
+			Func<int> pressed = Count(press.onTouch), clicked = () => clicks;
 			EngineHost.PointerDown(EngineHost.ScreenPoint(press.gameObject));
 			Assert.Equal(1, pressed());
 			EngineHost.PointerUp(EngineHost.ScreenPoint(press.gameObject));
@@ -236,6 +238,7 @@ public class ComponentTests
 				shelf = Make<MultipleEntityListener>(room, "Shelf", 150f, 100f);
 				shelf.targetEntityArray = new List<Entity> { a, b };
 				shelf.actions = new[] { new UnityEvent(), new UnityEvent() };
+				shelf.removeInventoryItem = false;
 			}))
 			{
 				Func<int> first = Count(shelf.actions[0]), second = Count(shelf.actions[1]), last = Count(shelf.AfterLastAction);
@@ -243,10 +246,11 @@ public class ComponentTests
 				Tap(b, 1.5f);
 				Tap(Slot(1));
 				Tap(shelf);
-				Assert.Equal(new[] { 0, 1, 0 }, new[] { first(), second(), last() });
+				Tap(shelf);
+				Assert.Equal(new[] { 0, 2, 0 }, new[] { first(), second(), last() });
 				Tap(Slot(0));
 				Tap(shelf);
-				Assert.Equal(new[] { 1, 1, 1 }, new[] { first(), second(), last() });
+				Assert.Equal(new[] { 1, 2, 1 }, new[] { first(), second(), last() });
 				Assert.False(shelf.image.raycastTarget);
 			}
 		});

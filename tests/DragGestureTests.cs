@@ -254,12 +254,14 @@ public class DragGestureTests
 				bind.bindPosition = true;
 			}
 			follower.active = true;
+			follower.bindScale = true;
 			half.percent = 0.5f;
 			half.bindY = false;
 		}))
 		{
 			EngineHost.Drag(At(target), At(target, 100f, 60f));
 			Near(new Vector2(0f, 210f), follower.pos);
+			Assert.Equal(Vector3.one, follower.rect.localScale);
 			Near(new Vector2(150f, 150f), half.pos);
 			target.gameObject.SetActive(false);
 			EngineHost.Frame(1f / 30f);
@@ -287,7 +289,10 @@ public class DragGestureTests
 			piece.onTrueAction.AddPersistentListener(() => solved++);
 		}))
 		{
-			EngineHost.Drag(At(piece), At(piece, 308f, -306f));
+			EngineHost.Drag(At(piece), At(piece, 200f, -200f));
+			GameFixture.Play(0.2f);
+			Assert.Equal(0, solved);
+			EngineHost.Drag(At(piece), At(piece, 108f, -106f));
 			GameFixture.Play(1f);
 			Near(Vector2.zero, piece.pos);
 			Assert.Equal(0.4f, piece.image.color.a, 2);

@@ -464,8 +464,18 @@ namespace UnityEngine
 		public int refreshRate;
 	}
 
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
+	}
+
 	public struct Touch
 	{
 		public Vector2 position;
+		public TouchPhase phase;
 	}
 }
