@@ -22,7 +22,7 @@ public class Cell021 : Element, ICheck, IPointerDownHandler
         onTween = DOTween.Sequence().Join(transform.DOScale(3, .2f).From().SetEase(Ease.InSine)).Join(image.DOFade(1, .3f).SetEase(Ease.InSine))
             .SetAutoKill(false).Pause();
 
-        offTween.ForceInit();
+        onTween.ForceInit();
         // From() sets the start scale of 3 at once, so restore normal size here.
         transform.localScale = Vector3.one;
 

@@ -19,8 +19,9 @@ public class Indicator041 : Element, ICheck
     public void Refresh()
     {
         colorId = GetColorId();
-        // Sprite index is colorId-1; an undefined mix returns 0 and makes this index -1.
-        image.sprite = colors[colorId - 1];
+        // Sprite index is colorId-1; an undefined mix returns 0 and leaves the sprite as it is.
+        if (colorId > 0)
+            image.sprite = colors[colorId - 1];
     }
 
     private int GetColorId()

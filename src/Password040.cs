@@ -25,7 +25,7 @@ public class Password040 : Element, ICheck
                 if (idValues[idValues.Count - 2] == targetId)
                 {
                     // For example, after pair 1, lighting id 2 twice makes the count 2.
-                    if (idValues.Count == 2 || curPairsCount == targetId - 1)
+                    if (curPairsCount == targetId - 1)
                     {
                         curPairsCount++;
                     }

@@ -95,10 +95,10 @@ public class Puzzle019_030 : ConditionBase
         }
         currentMoveCell.item = null;
 
-        // The condition is checked before the drag follows the head to its new cell; a solve
-        // clears curentCell, but the next line sets it again.
-        CheckCondition();
+        // The drag follows the head to its new cell before the check, so a solve that clears
+        // curentCell stops further drag moves.
         curentCell = targetCell;
+        CheckCondition();
     }
 
 }

@@ -31,8 +31,10 @@ public class Puzzle026 : ConditionBase {
     {
         cellsTouchable.DisableTouch();
         ShowAllCells();
-        // Play rather than Restart, so calling it while the preview runs does not extend it.
-        hideAllCellsTween.Play();
+        // Restarted only when not running, so calling it while the preview runs does not extend
+        // it, and a finished preview plays again.
+        if (!hideAllCellsTween.IsPlaying())
+            hideAllCellsTween.Restart();
     }
 
 

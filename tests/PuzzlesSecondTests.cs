@@ -132,6 +132,9 @@ public class PuzzlesSecondTests
 			puzzle.ShowCells();
 			GameFixture.Play(2.5f);
 			Assert.Equal(0f, cards[0].item.image.color.a);
+			puzzle.ShowCells();
+			GameFixture.Play(2.5f);
+			Assert.Equal(0f, cards[0].item.image.color.a);
 			Tap(cards[0], cards[2]);
 			GameFixture.Play(2f);
 			Assert.All(cards, c => Assert.False(c.isShowed));
@@ -558,6 +561,11 @@ public class PuzzlesSecondTests
 		}))
 		{
 			Func<int> solved = Count(puzzle.onTrueAction);
+			puzzle.password.Action(2, true);
+			puzzle.password.Action(2, true);
+			Assert.Equal(0, puzzle.password.curPairsCount);
+			puzzle.password.Action(2, false);
+			puzzle.password.Action(2, false);
 			Tap(press, check);
 			Assert.True(puzzle.items[0].isOn);
 			Assert.Equal(0, solved());
@@ -609,6 +617,10 @@ public class PuzzlesSecondTests
 			Tap(cells[0]);
 			Assert.Equal(1, solved());
 			Assert.Same(lamps[1].colors[4], lamps[1].image.sprite);
+			foreach (Cell041 cell in cells)
+				cell.item = null;
+			lamps[0].Refresh();
+			Assert.False(lamps[0].IsTrue());
 		}
 	}
 
