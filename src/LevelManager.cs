@@ -60,7 +60,7 @@ public class LevelManager : Singleton< LevelManager > {
                 // Relies on State being ordered so Completed and anything after it counts as done.
                 if(prevLevel.state >= State.Completed) {
                     level.Unlock();
-                    Log.tag(string.Format("LevelManager"), "New Level ({0}) has been unlocked", level.idStr);
+                    Log.tag("LevelManager", "New Level ({0}) has been unlocked", level.idStr);
                 }
             }
         }
@@ -124,7 +124,7 @@ public class LevelManager : Singleton< LevelManager > {
             // The rebuild runs only once the loading panel is showing, so destroying and
             // recreating the level isn't seen. The prefabs already loaded are reused, so nothing
             // is reloaded.
-            CallbackAction callback = new CallbackAction(() => {
+            CallbackAction callback = () => {
                 // Kept before DestroyCurLevel, which nulls curLevel.
                 Level level = curLevel;
 
@@ -134,7 +134,7 @@ public class LevelManager : Singleton< LevelManager > {
                 Singleton<GUIManager>.Inst.controller.gameScene.OnLevelRestarted();
                 this.OnLevelShowed(false);
                 Singleton<GUIManager>.Inst.controller.loadingPanel.Hide(null, true);
-            });
+            };
 
             Singleton<GUIManager>.Inst.controller.loadingPanel.Show(callback, false);
         }
@@ -150,7 +150,7 @@ public class LevelManager : Singleton< LevelManager > {
 
             // Open ad.
             if(IsAdsToSkipLevelAvailable()) {
-                Singleton<DialogManager>.Inst.ShowDialog( "Watch a Video?", "After watching the video - will be open the next level", new CustomDialog.ButtonEventsDelegate(ShowAdsToSkipLevel) );
+                Singleton<DialogManager>.Inst.ShowDialog( "Watch a Video?", "After watching the video - will be open the next level", ShowAdsToSkipLevel );
             }
             else {
                 Singleton<DialogManager>.Inst.ShowDialog("Video Ads is not available!", "Please try again later or check your internet connection");
@@ -179,14 +179,14 @@ public class LevelManager : Singleton< LevelManager > {
     }
 
     public void ShowAdsToSkipLevel() {
-        CallbackAction callback = new CallbackAction(() => {
+        CallbackAction callback = () => {
             if(Const.isEditor) {
                 OnRewardedVideoAdsClosed(true);
             }
             else {
                 Singleton<AdsManager>.Inst.ShowAd(AdType.RewardedVideo);
             }
-        });
+        };
 
         Singleton<GUIManager>.Inst.controller.loadingPanel.Show(callback, false);
     }
@@ -220,7 +220,7 @@ public class LevelManager : Singleton< LevelManager > {
         Level nextLevel = GetLevel(curLevel.id + 1);
 
         if(nextLevel != null) {
-            CallbackAction callback = new CallbackAction(() => {
+            CallbackAction callback = () => {
                 
                 isInterstitialAdsShowed = false;
                 // Interstitials come after levels 8, 12, 16 and so on; if one is shown, moving on
@@ -239,7 +239,7 @@ public class LevelManager : Singleton< LevelManager > {
 
                     GoToNextLevel();
                 }
-            });
+            };
 
             Singleton<GUIManager>.Inst.controller.loadingPanel.Show(callback, false);
         }
@@ -298,7 +298,7 @@ public class LevelManager : Singleton< LevelManager > {
     }
 
     public void LoadLevel(Level level, System.Action callback = null) {
-        CallbackAction loadingCompleteCallback = new CallbackAction(() => {
+        CallbackAction loadingCompleteCallback = () => {
             // The level is instantiated only after its prefabs finish loading; the loading panel
             // is hidden last, after the callback.
             CreateLevel(level);
@@ -307,7 +307,7 @@ public class LevelManager : Singleton< LevelManager > {
                 Log.tag("LevelManager", "Callback() on LoadLevel complete (from loading... state) | Level: {0}", level.id);
             }
             Singleton<GUIManager>.Inst.controller.loadingPanel.Hide(null, true);
-        });
+        };
 
         StartCoroutine( Singleton<LevelResourcesManager>.Inst.LoadLevelSmart(level, loadingCompleteCallback) );
     }
@@ -321,8 +321,8 @@ public class LevelManager : Singleton< LevelManager > {
         var levelPrefabs = Singleton<LevelResourcesManager>.Inst.levelPrefabs;
 
         // Instantiate level prefab and exit prefab only.
-        GameObject levelObj = Instantiate(levelPrefabs.levelPrefab) as GameObject;
-        GameObject exitObj = Instantiate(levelPrefabs.exitPrefab) as GameObject;
+        GameObject levelObj = Instantiate(levelPrefabs.levelPrefab);
+        GameObject exitObj = Instantiate(levelPrefabs.exitPrefab);
         levelObj.name = levelPrefabs.levelPrefab.name;
         exitObj.name = levelPrefabs.exitPrefab.name;
 
@@ -399,8 +399,7 @@ public class LevelManager : Singleton< LevelManager > {
 
         ResetGameObjects();
 
-        GameObject levelContainer = levelObjects.container;
-        DestroyLevelContainer(levelContainer);
+        DestroyLevelContainer(levelObjects.container);
     }
 
     public void DestroyLevelContainer(GameObject levelContainer) {
@@ -417,13 +416,13 @@ public class LevelManager : Singleton< LevelManager > {
     // --- Close --- 
 
     public void CloseGameScene(bool fromLastLevel = false) {
-        CallbackAction callback = new CallbackAction(() => {
+        CallbackAction callback = () => {
             SceneManager.Inst.ChangeScene(typeof(LevelsScene));
             if(fromLastLevel) {
                 Singleton<DialogManager>.Inst.ShowRateUsDialog("Scene_Game_LastLevel");
             }
             Singleton<GUIManager>.Inst.controller.loadingPanel.Hide(null, true);
-        });
+        };
 
         Singleton<GUIManager>.Inst.controller.loadingPanel.Show(callback, false);
     }

@@ -132,9 +132,7 @@ public class LevelResourcesHelper
 
     public bool IsLevelPrefabsLoaded(Level level)
     {
-        bool result = (levelPrefabs != null) && (levelPrefabs.levelId == level.id);
-
-        return result;
+        return (levelPrefabs != null) && (levelPrefabs.levelId == level.id);
     }
 
     public LevelPrefabs GetLevelPrefaps()

@@ -98,7 +98,7 @@ public class LevelResourcesManager : Singleton<LevelResourcesManager> {
 
     IEnumerator LoadExit(System.Action<GameObject> result) {
         if(!exitPrefab) {
-            string exitPrefabPath = string.Format("ExitController");
+            string exitPrefabPath = "ExitController";
             ResourceRequest exitObjectRequest = Resources.LoadAsync<GameObject>(exitPrefabPath);
             yield return exitObjectRequest;
             exitPrefab = (GameObject)exitObjectRequest.asset;

@@ -95,8 +95,7 @@ public class LevelsScene : Scene {
 		// In debug builds any state above zero opens the level, including ones that are not yet
 		// available.
 		if ((Config.Debug && level.state > 0) || level.state >= State.Available) { // unlocked
-			var nextLevelId = level.id;
-			SceneManager.Inst.ChangeScene(nextLevelId);
+			SceneManager.Inst.ChangeScene(level.id);
 		} else if (level.state == State.Locked) {
 			DialogManager.Inst.ShowDialog("LEVEL CLOSED", "At first complete the previous level");
 		} else if (level.state == State.Missed) {

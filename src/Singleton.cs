@@ -9,8 +9,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	}
 
 	public static T getInstance() {
-		T instance = getInstance(instanceObjectName);
-		return instance;
+		return getInstance(instanceObjectName);
 	}
 	
 	/// <summary>

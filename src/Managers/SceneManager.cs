@@ -59,14 +59,14 @@ namespace Managers
       // panel and level load cannot start a second transition.
       Touchable = false;
 
-      CallbackAction loadingFinished = new CallbackAction(() =>
+      CallbackAction loadingFinished = () =>
       {
         LevelManager.Inst.LoadLevel(levelId, ()=>
         {
           SceneManager.Inst.ChangeScene(typeof(GameScene));
         });
         
-      });
+      };
 
       GUIManager.Inst.controller.loadingPanel.Show(loadingFinished, false);
     }
