@@ -33,7 +33,7 @@ public class Config : Singleton<Config>
     {
         // Ten levels per stage, rounded up: 25 levels gives (24 / 10) + 1 = 3 stages. With 0
         // levels it gives 1.
-        get { return (Inst.levelsCount - 1) / 10 + 1; }
+        get { return (Inst.levelsCount - 1) / Const.levelsPerStageCount + 1; }
     }
 
     public static bool DisableBannerAds

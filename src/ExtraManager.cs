@@ -89,7 +89,7 @@ public class ExtraManager : Singleton<ExtraManager> {
     /// gives stage 1 because integer division truncates toward zero.
     /// </summary>
     public int GetStageIdByLevelId( int levelId ) {
-        return ((levelId-1) / 10) + 1;
+        return ((levelId-1) / Const.levelsPerStageCount) + 1;
     }
 
 }

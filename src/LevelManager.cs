@@ -107,7 +107,7 @@ public class LevelManager : Singleton< LevelManager > {
                     nextLevel.Unlock();
                 }
 
-                if( curLevel.id % 10 == 0 ) {
+                if( curLevel.id % Const.levelsPerStageCount == 0 ) {
                     Stage nextStage = Singleton<StagesManager>.Inst.GetStageByLevelId(nextLevel.id);
                     if(nextStage.state < State.Unlocked) {
                         nextStage.Unlock();
@@ -259,7 +259,7 @@ public class LevelManager : Singleton< LevelManager > {
         if(nextLevel.state < State.Unlocked) {
             nextLevel.Unlock();
         }
-        if(curLevel.id % 10 == 0) {
+        if(curLevel.id % Const.levelsPerStageCount == 0) {
             Stage nextStage = Singleton<StagesManager>.Inst.GetStageByLevelId(nextLevel.id);
 
             if(nextStage.state < State.Unlocked) {

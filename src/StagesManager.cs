@@ -50,7 +50,7 @@ public class StagesManager : Singleton<StagesManager> {
         isNewStagesHasCheckedToUnlock = true; //в этой сесии больше не проверяем на разблокировку, до следующего запуска
         
         // Stage 3 gives id 20, the last level of stage 2 if stages hold ten levels from id 1.
-        int firstlevelInPrevStageId = (stage.id-1) * 10;
+        int firstlevelInPrevStageId = (stage.id-1) * Const.levelsPerStageCount;
         Level firstLevelPrevStage = LevelManager.Inst.GetLevel(firstlevelInPrevStageId);
         if (firstLevelPrevStage.state >= State.Unlocked)
         {
@@ -64,7 +64,7 @@ public class StagesManager : Singleton<StagesManager> {
       {
         //отктываем первый левел текущего стейджа, 
         //  - у него инфа о состоянии лежит не в специальном контейнере, а вместе со всеми левелами по порядку
-        int indexFirstLevelInStage = (stage.id-1) * 10 + 1;
+        int indexFirstLevelInStage = (stage.id-1) * Const.levelsPerStageCount + 1;
         Level firstLevel = LevelManager.Inst.GetLevel(indexFirstLevelInStage);
         if (firstLevel.state < State.Unlocked)
         {
