@@ -56,10 +56,10 @@ public class LevelsScene : Scene {
 
 		// Stage ids start at 1 and each stage owns ten consecutive levels: stage 3 fills buttons
 		// from levels[20]. With more than ten buttons they read into the next stage.
-		var endIndex = (stage.id - 1) * Const.levelsPerStageCount;
+		var levelIndex = (stage.id - 1) * Const.levelsPerStageCount;
 		for (int i = 0, count = levelButtons.Length; i < count; i++) {
-			levelButtons[i].SetLevel(levels[endIndex]);
-			endIndex++;
+			levelButtons[i].SetLevel(levels[levelIndex]);
+			levelIndex++;
 		}
 		
 		RefreshLevelsButtons();

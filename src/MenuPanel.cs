@@ -17,25 +17,25 @@ public class MenuPanel : MonoBehaviour
 
 	private void Awake()
 	{
-		float num = 0.4f;
+		float tweenTime = 0.4f;
 		// Off-screen point 300 units below the button's starting position.
 		Vector2 endValue = backButton.transform.localPosition - new Vector3(0f, 300f, 0f);
 		Vector3 startValue = new Vector3(0.7f, 0.7f, 1f);
 		// From() makes the show tween start faded and lowered, then move into place; hide plays
 		// the reverse.
-		showBackButtonTween = DOTween.Sequence().Join(backButton.DOFade(0f, num).SetEase(Ease.InSine).From())
-			.Join(backButton.transform.DOLocalMove(endValue, num).SetEase(Ease.OutSine).From())
+		showBackButtonTween = DOTween.Sequence().Join(backButton.DOFade(0f, tweenTime).SetEase(Ease.InSine).From())
+			.Join(backButton.transform.DOLocalMove(endValue, tweenTime).SetEase(Ease.OutSine).From())
 			.SetAutoKill(false)
 			.Pause();
-		hideBackButtonTween = DOTween.Sequence().Join(backButton.DOFade(0f, num).SetEase(Ease.OutSine))
-			.Join(backButton.transform.DOLocalMove(endValue, num).SetEase(Ease.InSine))
+		hideBackButtonTween = DOTween.Sequence().Join(backButton.DOFade(0f, tweenTime).SetEase(Ease.OutSine))
+			.Join(backButton.transform.DOLocalMove(endValue, tweenTime).SetEase(Ease.InSine))
 			.SetAutoKill(false)
 			.Pause();
 		// Scale-up runs from 0.7 to the current scale; scale-down shrinks to 0.7.
-		scaleUpBackButtonTween = DOTween.Sequence().Join(backButton.transform.DOScale(startValue, num).SetEase(Ease.InOutSine).From())
+		scaleUpBackButtonTween = DOTween.Sequence().Join(backButton.transform.DOScale(startValue, tweenTime).SetEase(Ease.InOutSine).From())
 			.SetAutoKill(false)
 			.Pause();
-		scaleDownBackButtonTween = DOTween.Sequence().Join(backButton.transform.DOScale(startValue, num).SetEase(Ease.InOutSine))
+		scaleDownBackButtonTween = DOTween.Sequence().Join(backButton.transform.DOScale(startValue, tweenTime).SetEase(Ease.InOutSine))
 			.SetAutoKill(false)
 			.Pause();
 	}

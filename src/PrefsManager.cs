@@ -10,11 +10,11 @@ public class PrefsManager : Singleton< PrefsManager > {
     public State GetStageState(Stage stage) {
         // Saved states are stored under the stage or level name; 0, or no key at all, means
         // Locked.
-        int stageId = PlayerPrefs.GetInt(stage.name, 0);
-        if(stageId == 0) {
+        int savedState = PlayerPrefs.GetInt(stage.name, 0);
+        if(savedState == 0) {
             return State.Locked;
         }
-        return (State)stageId;
+        return (State)savedState;
     }
 
     public void SetStageState(Stage stage, State state) {
@@ -24,11 +24,11 @@ public class PrefsManager : Singleton< PrefsManager > {
     }
 
     public State GetLevelState(Level level) {
-        int levelId = PlayerPrefs.GetInt(level.name, 0);
-        if(levelId == 0) {
+        int savedState = PlayerPrefs.GetInt(level.name, 0);
+        if(savedState == 0) {
             return State.Locked;
         }
-        return (State)levelId;
+        return (State)savedState;
     }
 
     public void SetLevelState(Level level, State state) {

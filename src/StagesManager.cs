@@ -50,9 +50,9 @@ public class StagesManager : Singleton<StagesManager> {
         isNewStagesHasCheckedToUnlock = true; //в этой сесии больше не проверяем на разблокировку, до следующего запуска
         
         // Stage 3 gives id 20, the last level of stage 2 if stages hold ten levels from id 1.
-        int firstlevelInPrevStageId = (stage.id-1) * Const.levelsPerStageCount;
-        Level firstLevelPrevStage = LevelManager.Inst.GetLevel(firstlevelInPrevStageId);
-        if (firstLevelPrevStage.state >= State.Unlocked)
+        int lastLevelInPrevStageId = (stage.id-1) * Const.levelsPerStageCount;
+        Level lastLevelInPrevStage = LevelManager.Inst.GetLevel(lastLevelInPrevStageId);
+        if (lastLevelInPrevStage.state >= State.Unlocked)
         {
           stage.Unlock();
           Log.tag("StagesManager", "New Stage ({0}) has been unlocked", stage.id);

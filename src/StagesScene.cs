@@ -177,8 +177,8 @@ public class StagesScene : Scene {
 	}
 
 	private void RefreshStagesButtons() {
-		foreach (var stageHButton in stageButtons) {
-			stageHButton.Refresh();
+		foreach (var stageButton in stageButtons) {
+			stageButton.Refresh();
 		}
 	}
 

@@ -49,13 +49,13 @@ public class StartSceneController : MonoBehaviour {
 			Singleton<Managers.SceneManager>.Inst.ChangeScene(typeof(MainMenuScene));
 		}
 		
-		// Must run before InitizlizeObjects and Start, which decide how the loading screen is
+		// Must run before InitializeObjects and Start, which decide how the loading screen is
 		// hidden.
 		loadingScene = GetLoadingScene();
 
 		// Panels and dialogs are activated so they can initialize, and every singleton is touched
 		// here to create it up front.
-		InitizlizeObjects();
+		InitializeObjects();
 
 		Singleton<AudioManager>.Inst.UpdateVolumeFromPrefs();
 		SFXManager.Inst.PlayBgMusic();
@@ -97,7 +97,7 @@ public class StartSceneController : MonoBehaviour {
 		return null;
 	}
 
-	private void InitizlizeObjects() {
+	private void InitializeObjects() {
 		gui = Singleton<GUIManager>.Inst.controller;
 
 		if (!gui.loadingPanel.gameObject.activeSelf) {
@@ -158,7 +158,7 @@ public class StartSceneController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reverses the dialog activation done in InitizlizeObjects once they have had a frame to set
+	/// Reverses the dialog activation done in InitializeObjects once they have had a frame to set
 	/// up.
 	/// </summary>
 	private void DisableRequiredObjects() {

@@ -21,8 +21,8 @@ namespace Norvaren.Localization
 				// If text width is greater than the transform width then scaling the text to fit the transform width
 				if (text.preferredWidth > ((RectTransform)text.transform).rect.width)
 				{
-					var transformSizeDelta = ((RectTransform)text.transform).rect.width;
-					float scaleAmount = transformSizeDelta / text.preferredWidth;
+					var rectWidth = ((RectTransform)text.transform).rect.width;
+					float scaleAmount = rectWidth / text.preferredWidth;
 
 					var scale = text.transform.localScale;
 					scale.x = scaleAmount;
