@@ -43,7 +43,7 @@ public class LoadingPanel : MonoBehaviour
 	}
 
 	[ContextMenu("Show")]
-	public void ShowDromEditor()
+	public void ShowFromEditor()
 	{
 		Show(false);
 	}
