@@ -24,7 +24,7 @@ public class Item008: Element, IPointerDownHandler {
 		startPosY = posY;
 
 		// Heavier items swing slower and wider: weight 16 gives rate 0.5, 1.8 s and 1.5 degrees.
-		float rate = (float)weight / 32f;
+		float rate = weight / 32f;
 		float duration = 0.8f + rate * 2;
 		float angle = 1f + rate;
 

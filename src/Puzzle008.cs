@@ -9,7 +9,7 @@ public class Puzzle008 : ConditionBase {
 		{
 			var item = items[i];
 			// Every item change rechecks the puzzle.
-			item.onAction = new CallbackAction(CheckCondition);
+			item.onAction = CheckCondition;
 		}
 	}
 

@@ -14,7 +14,7 @@ public class Puzzle009 : ConditionBase {
 			var cell = cells[i];
             cell.item.cell = cell;
 			cell.item.pos = cell.itemPos;
-			cell.onPushed = new CallbackAction(CheckCondition);
+			cell.onPushed = CheckCondition;
         }
 	}
 
