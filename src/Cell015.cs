@@ -84,8 +84,7 @@ public class Cell015 : Element, IPointerDownHandler
     }
     public int GetReverseDirection(int direction)
     {
-        int result = Repeat(direction + 2);
-        return result;
+        return Repeat(direction + 2);
     }
 
     public int Repeat(int value)

@@ -24,8 +24,7 @@ public class Cell019_030 : Element
                 Cell019_030 cell = nearCells[i];
                 if (cell)
                 {
-                    bool contains = cell.Contains(touchPoint);
-                    if (contains)
+                    if (cell.Contains(touchPoint))
                     {
                         return cell;
                     }

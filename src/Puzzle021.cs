@@ -90,8 +90,6 @@ public class Puzzle021 : ConditionBase
     {
         // Reaching the finish cell is the only route to CheckCondition, so solving is
         // unconditional here.
-        bool result = true;
-
-        return result;
+        return true;
     }
 }

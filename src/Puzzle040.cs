@@ -18,9 +18,8 @@ public class Puzzle040 : ConditionBase
 
     public void OnPointerButtonAction()
     {
-        int curStepIndex = pointer.curStepIndex;
         // Requires items to have at least rotateStepsCount entries.
-        Item040 curItem = items[curStepIndex];
+        Item040 curItem = items[pointer.curStepIndex];
         curItem.Toggle();
         password.Action(curItem.id, curItem.isOn);
         pairCountText.text = password.curPairsCount.ToString();
