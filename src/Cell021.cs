@@ -78,22 +78,22 @@ public class Cell021 : Element, ICheck, IPointerDownHandler
         // direction returns id.
         if (nextId == -1)
         {
-            int subtract = 0;
+            int offset = 0;
             if (direction == 1)
-                subtract = 5 * -steps + steps;
+                offset = 5 * -steps + steps;
             else if (direction == 5)
-                subtract = 5 * steps - steps;
+                offset = 5 * steps - steps;
             else if (direction == 2 || direction == 6)
-                subtract = steps;
+                offset = steps;
             else if (direction == 0 || direction == 4)
-                subtract = 5 * steps;
+                offset = 5 * steps;
             else if (direction == 3 || direction == 7)
-                subtract = 5 * steps + steps;
+                offset = 5 * steps + steps;
 
             if (direction == 0 || direction == 6 || direction == 7)
-                subtract = -subtract;
+                offset = -offset;
 
-            nextId = id + subtract;
+            nextId = id + offset;
         }
 
         return nextId;

@@ -31,8 +31,8 @@ public class Item024 : Element {
     {
         bool result = false;
         bool containerResult = false;
-        bool tryContainer = false;
-        bool containerIsNull = false;
+        bool containerBlocked = false;
+        bool leavesContainer = false;
         Item024 nextBox = null;
 
         // Directions index nearCells 0 to 3, with opposite directions two apart.
@@ -40,19 +40,19 @@ public class Item024 : Element {
 
         if (container)
         {
-            bool lengthDone = false;
+            bool movesWithContainer = false;
             // If every enclosing box faces the move direction the item is blocked by the walls, so
             // it leaves its container instead of dragging it.
             for (Item024 item = container; item; item = item.container)
             {
                 if (moveDirection != item.direction)
                 {
-                    lengthDone = true;
+                    movesWithContainer = true;
                     break;
                 }
             }
 
-            if (lengthDone)
+            if (movesWithContainer)
             {
                 // Otherwise the outermost movable box carries this item along, moving without
                 // claiming a new cell itself.
@@ -63,16 +63,16 @@ public class Item024 : Element {
                 }
                 else
                 {
-                    tryContainer = true;
+                    containerBlocked = true;
                 }
             }
             else
             {
-                containerIsNull = true;
+                leavesContainer = true;
             }
         }
 
-        if (!tryContainer && !result)
+        if (!containerBlocked && !result)
         {
             if (nextCell)
             {
@@ -97,7 +97,7 @@ public class Item024 : Element {
         {
             if (!containerResult)
             {
-                if (containerIsNull)
+                if (leavesContainer)
                 {
                     // Leaving a container hands the cell back to that container.
                     cell.item = container;
