@@ -33,10 +33,10 @@ public class Bell012 : Element, IPointerDownHandler
 
         // The stick starts mirrored to the bell's tilt and swings to the opposite side. For
         // example, with the bell at rotation 10 the stick starts at 20 and swings to -20.
-        float angel = Mathf.DeltaAngle(rotation, 0) * -2;
-        stick.rotation = -angel;
+        float angle = Mathf.DeltaAngle(rotation, 0) * -2;
+        stick.rotation = -angle;
 
-        stickTween = stick.rect.DOLocalRotate(new Vector3(0, 0, angel), duration)
+        stickTween = stick.rect.DOLocalRotate(new Vector3(0, 0, angle), duration)
             .SetEase(Ease.InOutSine)
             .SetLoops(loops, LoopType.Yoyo).SetAutoKill(false).Pause();
     }

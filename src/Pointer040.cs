@@ -21,8 +21,8 @@ public class Pointer040 : RotateDragObject
     private void RotateToNearAngleStep()
     {
         curStepIndex = GetStepIndexByAngle(rotation);
-        float stepAngle = curStepIndex * this.stepAngle;
-        this.transform.DOLocalRotate(new Vector3(0, 0, stepAngle), 0.15f, RotateMode.Fast).SetEase(Ease.OutSine);
+        float targetAngle = curStepIndex * stepAngle;
+        this.transform.DOLocalRotate(new Vector3(0, 0, targetAngle), 0.15f, RotateMode.Fast).SetEase(Ease.OutSine);
     }
 
     public int GetStepIndexByAngle(float angle)

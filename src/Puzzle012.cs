@@ -26,11 +26,11 @@ public class Puzzle012 : ConditionBase
 
         // Each password character must be a digit, because Int32.Parse throws otherwise. The digit
         // is a 1-based bell index, so "312" plays bells[2], then bells[0], then bells[1].
-        char[] pwdsStr = passwordListener.Password.ToCharArray();
-        password = new int[pwdsStr.Length];
+        char[] passwordChars = passwordListener.Password.ToCharArray();
+        password = new int[passwordChars.Length];
         for (int i = 0; i < password.Length; i++)
         {
-            password[i] = System.Int32.Parse(pwdsStr[i].ToString());
+            password[i] = System.Int32.Parse(passwordChars[i].ToString());
         }
 
         trueSequenceTween = DOTween.Sequence();
