@@ -4,12 +4,12 @@ using DG.Tweening;
 
 public class Button020 : Element, IPointerDownHandler
 {
-    public delegate void Button010CallbackAction(Button020 button);
+    public delegate void Button020CallbackAction(Button020 button);
 
     public Cell020[] cells;
     Tween pressTween;
 
-    public Button010CallbackAction onTouchCallback;
+    public Button020CallbackAction onTouchCallback;
 
     void Awake()
     {
