@@ -167,7 +167,7 @@ public class InventoryManager : Singleton< InventoryManager > {
     /// one slot.
     /// </summary>
     public void CacheInventorySlotPickupTween() {
-        var tween = slots[0].CreatePushTween(0, 0, Vector3.zero, 0, 0).Pause<Tween>();
+        var tween = slots[0].CreatePushTween(0, 0, Vector3.zero, 0, 0).Pause();
         tween.Kill(false);
     }
 }

@@ -66,34 +66,34 @@ public class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 		// their sprite to the slot image.
 		if (item.combinedItem)
 		{
-			GameObject gameObject = Instantiate(item.gameObject);
-			InventoryItem component = gameObject.GetComponent<InventoryItem>();
-			component.enabled = false;
-			component.rect.SetParent(slotItemTransform, false);
-			component.rect.anchoredPosition = Vector2.zero;
-			gameObject.SetActive(true);
+			GameObject copy = Instantiate(item.gameObject);
+			InventoryItem copyItem = copy.GetComponent<InventoryItem>();
+			copyItem.enabled = false;
+			copyItem.rect.SetParent(slotItemTransform, false);
+			copyItem.rect.anchoredPosition = Vector2.zero;
+			copy.SetActive(true);
 		}
 		else
 		{
-			Sprite sprite = !(bool)item.inventorySprite ? item.adapter.image.sprite : item.inventorySprite;
+			Sprite sprite = !item.inventorySprite ? item.adapter.image.sprite : item.inventorySprite;
 			slotItemImage.sprite = sprite;
 			slotItemImage.color = Color.white;
 			slotItemImage.SetNativeSize();
-			Vector2 vector;
-			if ((bool)item.inventorySprite)
+			Vector2 size;
+			if (item.inventorySprite)
 			{
-				vector = slotItemImage.sprite.rect.size;
+				size = slotItemImage.sprite.rect.size;
 				// Scales the inventory sprite so its longer side matches the scene sprite's longer
 				// side, e.g. scene 200 and inventory 100 give a scale of 2.
-				float num = GetProportionalScale(item.image.sprite.rect.size, item.inventorySprite.rect.size);
-				slotItemTransform.localScale = new Vector3(num, num, num);
+				float scale = GetProportionalScale(item.image.sprite.rect.size, item.inventorySprite.rect.size);
+				slotItemTransform.localScale = new Vector3(scale, scale, scale);
 			}
 			else
 			{
 				// Abs keeps the size positive when the item is mirrored by a negative scale.
-				vector = new Vector2(Mathf.Abs(item.rect.sizeDelta.x * item.rect.localScale.x), Mathf.Abs(item.rect.sizeDelta.y * item.rect.localScale.y));
+				size = new Vector2(Mathf.Abs(item.rect.sizeDelta.x * item.rect.localScale.x), Mathf.Abs(item.rect.sizeDelta.y * item.rect.localScale.y));
 			}
-			slotItemTransform.sizeDelta = vector;
+			slotItemTransform.sizeDelta = size;
 			slotItemImage.enabled = true;
 		}
 		if (item.keepRotation)
@@ -108,40 +108,40 @@ public class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 		{
 			slotItemTransform.localRotation = Quaternion.identity;
 		}
-		float num2;
+		float inventoryScale;
 		// A zero inventoryScale means no override, so the item is fitted to the slot instead.
-		if ((double)item.inventoryScale != 0.0)
+		if (item.inventoryScale != 0)
 		{
-			num2 = item.inventoryScale;
+			inventoryScale = item.inventoryScale;
 		}
 		else
 		{
-			num2 = GetTargetScale(slotItemTransform.sizeDelta);
+			inventoryScale = GetTargetScale(slotItemTransform.sizeDelta);
 		}
 		// The peak pickup scale doubles the item unless that exceeds 900 units in height, e.g. 600
 		// high is capped at 900/600 = 1.5.
-		float num3 = 2f;
-		if ((double)item.pickupTargetSize > 0.0)
+		float maxScale = 2f;
+		if (item.pickupTargetSize > 0)
 		{
-			num3 = item.pickupTargetSize / slotItemTransform.sizeDelta.y;
+			maxScale = item.pickupTargetSize / slotItemTransform.sizeDelta.y;
 		}
 		else
 		{
-			float num4 = slotItemTransform.sizeDelta.y * num3;
-			float num5 = 900f;
-			if (num4 > num5)
+			float peakHeight = slotItemTransform.sizeDelta.y * maxScale;
+			float maxHeight = 900f;
+			if (peakHeight > maxHeight)
 			{
-				num3 = num5 / slotItemTransform.sizeDelta.y;
+				maxScale = maxHeight / slotItemTransform.sizeDelta.y;
 			}
 		}
 		// Target of the first stage, in world units rather than anchored units, since it is passed
 		// to DOMove.
-		Vector2 vector2 = new Vector2(-0.5f, 0.3f);
+		Vector2 targetWorldPos = new Vector2(-0.5f, 0.3f);
 		// Starts the slot at the item's world position so the icon seems to lift off the scene
 		// item.
 		this.slotContainerTransform.position = item.rect.position;
 		this.slotContainerTransform.gameObject.SetActive(true);
-		this.pickupTween = CreatePushTween(num3, num2, vector2, item.inventoryStartRotation, item.inventoryRotation);
+		this.pickupTween = CreatePushTween(maxScale, inventoryScale, targetWorldPos, item.inventoryStartRotation, item.inventoryRotation);
 	}
 
 	private Tween pickupTween;
@@ -152,7 +152,7 @@ public class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 		Sequence sequence = DOTween.Sequence().Join(slotItemTransform.DOScale(maxScale, 0.7f).SetEase(Ease.OutQuad))
 			.Join(slotContainerTransform.DOMove(targetWorldPos, 0.5f).SetEase(Ease.OutSine));
 		// The rotation tween is added only when a start or end angle is nonzero.
-		if ((double)startRotation != 0.0 || (double)invRotation != 0.0)
+		if (startRotation != 0 || invRotation != 0)
 		{
 			sequence.Join(slotItemTransform.DOLocalRotate(new Vector3(0f, 0f, invRotation), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.OutSine).ChangeStartValue(new Vector3(0f, 0f, startRotation)));
 		}
@@ -176,10 +176,9 @@ public class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 			pickupTween.Kill();
 		}
 		Deactivate();
-		if ((bool)item)
+		if (item)
 		{
-			bool flag = slotItemTransform.childCount > 0;
-			if (flag)
+			if (slotItemTransform.childCount > 0)
 			{
 				// Only a combined item leaves a child under slotItemTransform, so that copy is
 				// destroyed.
@@ -232,7 +231,7 @@ public class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 		this.slotItemTransform.localPosition = Vector3.zero;
 		this.slotItemTransform.DOLocalMoveX(-5f, 0.3f);
 		this.slotContainerTransform.DOKill();
-		this.slotContainerTransform.localScale = new Vector3(1f, 1f, 1f);
+		this.slotContainerTransform.localScale = Vector3.one;
 		// The looping pulse keeps going until Deactivate kills it.
 		this.slotContainerTransform.DOScale(new Vector3(1.1f, 1.1f, 1f), 0.3f).SetEase(Ease.InOutSine).SetLoops(-1, LoopType.Yoyo);
 		this.isActive = true;
@@ -259,39 +258,37 @@ public class InventorySlot : MonoBehaviour, IPointerDownHandler, IPointerClickHa
 	/// </summary>
 	private float GetTargetScale(Vector2 startSize)
 	{
-		float num;
+		float scale;
 		if (startSize.x >= startSize.y)
 		{
-			num = initSlotSize.x / startSize.x;
+			scale = initSlotSize.x / startSize.x;
 		}
 		else
 		{
-			num = initSlotSize.y / startSize.y;
+			scale = initSlotSize.y / startSize.y;
 		}
-		return num;
+		return scale;
 	}
 
 	private Vector2 GetTargetSize(Vector2 startSize)
 	{
-		float num;
+		float scale;
 		if (startSize.x >= startSize.y)
 		{
-			num = initSlotSize.x / startSize.x;
+			scale = initSlotSize.x / startSize.x;
 		}
 		else
 		{
-			num = initSlotSize.y / startSize.y;
+			scale = initSlotSize.y / startSize.y;
 		}
-		Vector2 result = startSize * num;
-		return result;
+		return startSize * scale;
 	}
 
 	private float GetProportionalScale(Vector2 fromSize, Vector2 toSize)
 	{
-		float num = Mathf.Max(fromSize.x, fromSize.y);
-		float num2 = Mathf.Max(toSize.x, toSize.y);
-		float result = num / num2;
-		return result;
+		float fromLongerSide = Mathf.Max(fromSize.x, fromSize.y);
+		float toLongerSide = Mathf.Max(toSize.x, toSize.y);
+		return fromLongerSide / toLongerSide;
 	}
 
     public void OnPointerDown(PointerEventData eventData)
