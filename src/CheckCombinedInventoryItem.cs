@@ -7,7 +7,7 @@ public class CheckCombinedInventoryItem : ConditionBase
     /// <summary>
     /// Starts as a copy of subItems and shrinks by at most one item per pickup call.
     /// </summary>
-    private List<InventoryItem> pickupedSubItems;
+    private List<InventoryItem> pendingSubItems;
 
     [Space(5)]
     public bool setPosToPickupItem = true;
@@ -15,30 +15,30 @@ public class CheckCombinedInventoryItem : ConditionBase
 
     public void Awake()
     {
-        if (pickupedSubItems == null)
+        if (pendingSubItems == null)
         {
-            pickupedSubItems = new List<InventoryItem>(subItems);
+            pendingSubItems = new List<InventoryItem>(subItems);
         }
     }
 
     public void OnPickupSubItem()
     {
-        if (pickupedSubItems == null)
+        if (pendingSubItems == null)
         {
-            pickupedSubItems = new List<InventoryItem>(subItems);
+            pendingSubItems = new List<InventoryItem>(subItems);
         }
 
         InventoryItem lastAppliedItem = null;
 
         //find and remove phase
-        for (int k = pickupedSubItems.Count - 1; k >= 0; k--)
+        for (int k = pendingSubItems.Count - 1; k >= 0; k--)
         {
-            if (Singleton<InventoryManager>.Inst.ContainsItem(pickupedSubItems[k]))
+            if (Singleton<InventoryManager>.Inst.ContainsItem(pendingSubItems[k]))
             {
                 // Only the item that empties the list is remembered, so the merged item appears
                 // where the final part was.
-                if (pickupedSubItems.Count == 1) lastAppliedItem = pickupedSubItems[k];
-                pickupedSubItems.RemoveAt(k);
+                if (pendingSubItems.Count == 1) lastAppliedItem = pendingSubItems[k];
+                pendingSubItems.RemoveAt(k);
                 break;
             }
         }
