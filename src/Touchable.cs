@@ -55,17 +55,16 @@ public class Touchable : Element, ICanvasRaycastFilter
 		{
 			if (touchRegion)
 			{
-				var hit = RectTransformUtility.RectangleContainsScreenPoint(touchRegion, sp, eventCamera);
-				return hit;
+				return RectTransformUtility.RectangleContainsScreenPoint(touchRegion, sp, eventCamera);
 			}
 			else if (touchCollider)
 			{
-				var local = Vector3.zero;
+				var worldPoint = Vector3.zero;
 				// touchCollider requires a Collider2D on this object; the point tested is in world
-				// space despite the variable's name.
-				var success = RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, sp, eventCamera, out local);
+				// space.
+				var success = RectTransformUtility.ScreenPointToWorldPointInRectangle(rect, sp, eventCamera, out worldPoint);
 				if (success)
-					success = GetComponent<Collider2D>().OverlapPoint(local);
+					success = GetComponent<Collider2D>().OverlapPoint(worldPoint);
 				return success;
 			}
 			else
