@@ -28,7 +28,7 @@ public class RubListenner : Element, IPointerEnterHandler, IPointerExitHandler
 		get
 		{
 			// Progress from 0 to 1, e.g. value 50 with targetValue 100 gives 0.5.
-			return Mathf.Clamp01((float)value / (float)targetValue);
+			return Mathf.Clamp01(value / targetValue);
 		}
 	}
 
@@ -54,9 +54,9 @@ public class RubListenner : Element, IPointerEnterHandler, IPointerExitHandler
 
 			prevPos = screenPos;
 
-			var b = RectTransformUtility.RectangleContainsScreenPoint((RectTransform)transform, screenPos, Singleton<GUIManager>.Inst.camera);
+			var inRect = RectTransformUtility.RectangleContainsScreenPoint((RectTransform)transform, screenPos, Singleton<GUIManager>.Inst.camera);
 
-			if (b && value < targetValue)
+			if (inRect && value < targetValue)
 			{
 
 				value++;
@@ -79,8 +79,8 @@ public class RubListenner : Element, IPointerEnterHandler, IPointerExitHandler
 
 		if (!valid)
 		{
-			var item = Singleton<InventoryManager>.Inst.IsActiveItemEquals ((InventoryItem)targetEntity);
-			if (item)
+			var isActiveItem = Singleton<InventoryManager>.Inst.IsActiveItemEquals ((InventoryItem)targetEntity);
+			if (isActiveItem)
 			{
 				valid = true;
 
