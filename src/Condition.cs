@@ -102,9 +102,9 @@ public class Condition : ConditionBase
         {
             // Position, Rotation and Scale are handled in the else branch, so their cases in the
             // first switch are never reached.
-            bool transform = type == Type.Position || type == Type.Rotation || type == Type.Scale;
+            bool isTransformType = type == Type.Position || type == Type.Rotation || type == Type.Scale;
 
-            if (!transform)
+            if (!isTransformType)
                 switch (type)
                 {
                     case Type.ObjectActive:
@@ -207,8 +207,8 @@ public class Condition : ConditionBase
                         bool isFull = Singleton<InventoryManager>.Inst.IsFull;
                         return condition == Condition.True ? isFull : !isFull;
                     case Type.InventoryActive:
-                        bool active2 = Singleton<InventoryManager>.Inst.IsActiveItemEquals(target.GetComponent<InventoryItem>());
-                        return condition == Condition.True ? active2 : !active2;
+                        bool isActiveItem = Singleton<InventoryManager>.Inst.IsActiveItemEquals(target.GetComponent<InventoryItem>());
+                        return condition == Condition.True ? isActiveItem : !isActiveItem;
 
                     case Type.SpriteIndex:
                         ChangeSprite changeSprite = target.GetComponent<ChangeSprite>();
