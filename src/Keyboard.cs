@@ -8,7 +8,7 @@ using DG.Tweening;
 public class Keyboard : MonoBehaviour {
 
     public string password;
-    private bool initializeted = false;
+    private bool initialized = false;
     private bool locked = false;
     private bool success = false;
     private int index = 0;
@@ -37,7 +37,7 @@ public class Keyboard : MonoBehaviour {
     Vector3 sceneIconScale;
     Color dialDefaultColor;
 
-    Tween preesTween;
+    Tween pressTween;
     Tween errorTween;
     Tween successTween;
 
@@ -48,7 +48,7 @@ public class Keyboard : MonoBehaviour {
         set {
             dial.text = value;
             // Every dial change replays the short blink tween as press feedback.
-            preesTween.Restart(true);
+            pressTween.Restart(true);
         }
     }
 
@@ -71,7 +71,7 @@ public class Keyboard : MonoBehaviour {
 
         // The tweens are built once with autokill off so they can be restarted for every key
         // press, error and success.
-        preesTween = DOTween.Sequence()
+        pressTween = DOTween.Sequence()
             .Join(dial.DOFade(0, 0f))
             .Append(dial.DOFade(1, 0).SetDelay(0.05f))          
             .SetAutoKill(false);
@@ -100,11 +100,11 @@ public class Keyboard : MonoBehaviour {
             .SetAutoKill(false)
             .OnComplete(Hide);
 
-        preesTween.Pause();
+        pressTween.Pause();
         errorTween.Pause();
         successTween.Pause();
                         
-        initializeted = true;
+        initialized = true;
     }
 
     void ClearDial()
@@ -137,7 +137,7 @@ public class Keyboard : MonoBehaviour {
 
     public void Reset()
     {
-        if (initializeted)
+        if (initialized)
         {
             dial.color = dialDefaultColor;
         }
