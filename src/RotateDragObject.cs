@@ -6,8 +6,8 @@ public class RotateDragObject : DragObject {
     [Tooltip("from min to max")]
     public Vector2 rotateBounds;
 
-    float currentRotationAnle;
-    float dragRotationAnleTmp;
+    float currentRotationAngle;
+    float dragRotationAngle;
     float beginDragRotation;
 
     public override void OnInitializePotentialDrag(PointerEventData eventData)
@@ -22,21 +22,21 @@ public class RotateDragObject : DragObject {
         if (RectTransformUtility.ScreenPointToWorldPointInRectangle((RectTransform)transform.parent, eventData.position, eventData.pressEventCamera, out dir))
         {
             dir -= transform.position;
-            float localWatchRotation = transform.localRotation.eulerAngles.z;
+            float localAngle = transform.localRotation.eulerAngles.z;
             beginDragRotation = Quaternion.LookRotation(Vector3.forward, dir).eulerAngles.z;
 
             // In free mode the grab angle is stored relative to the current rotation, so the
             // object does not snap to the finger.
             if (!clampRotation)
-                beginDragRotation -= localWatchRotation;
+                beginDragRotation -= localAngle;
             else
             {
                 // Zero doubles as "not yet set"; a real rotation of exactly 0 is read again from
                 // the transform on the next grab.
-                if (currentRotationAnle == 0)
-                    currentRotationAnle = localWatchRotation;
+                if (currentRotationAngle == 0)
+                    currentRotationAngle = localAngle;
 
-                dragRotationAnleTmp = beginDragRotation;
+                dragRotationAngle = beginDragRotation;
             }
         }
     }
@@ -63,12 +63,12 @@ public class RotateDragObject : DragObject {
             {
                 // Clamped mode adds up the finger's step deltas, so rotateBounds may go beyond
                 // plus or minus 180, e.g. -720 to 720 for two full turns.
-                float addAnle = Mathf.DeltaAngle(dragRotationAnleTmp, euler.z);
-                dragRotationAnleTmp += addAnle;
+                float addAngle = Mathf.DeltaAngle(dragRotationAngle, euler.z);
+                dragRotationAngle += addAngle;
 
-                currentRotationAnle += addAnle;
-                currentRotationAnle = Mathf.Clamp(currentRotationAnle, rotateBounds.x, rotateBounds.y);
-                euler.z = currentRotationAnle;
+                currentRotationAngle += addAngle;
+                currentRotationAngle = Mathf.Clamp(currentRotationAngle, rotateBounds.x, rotateBounds.y);
+                euler.z = currentRotationAngle;
             }
             dragRotation.eulerAngles = euler;
 
