@@ -16,7 +16,7 @@ public class ShakeListener : MonoBehaviour {
     Vector3 acc;
     Vector3 deltaAcc;
 
-    float requiredShakeMultiplayer = 0.5f;
+    float requiredShakeMultiplier = 0.5f;
 
     [Space(5)]
     public EventTrigger.TriggerEvent onAction = new EventTrigger.TriggerEvent();
@@ -51,15 +51,15 @@ public class ShakeListener : MonoBehaviour {
 
         // The effective threshold is requiredShake times 0.5, so the default of 2 triggers at 1 on
         // any single axis.
-        if (Mathf.Abs(deltaAcc.x) >= requiredShake * requiredShakeMultiplayer)
+        if (Mathf.Abs(deltaAcc.x) >= requiredShake * requiredShakeMultiplier)
         {
             OnAction();
         }
-        else if (Mathf.Abs(deltaAcc.y) >= requiredShake * requiredShakeMultiplayer)
+        else if (Mathf.Abs(deltaAcc.y) >= requiredShake * requiredShakeMultiplier)
         {
             OnAction();
         }
-        else if (Mathf.Abs(deltaAcc.z) >= requiredShake * requiredShakeMultiplayer)
+        else if (Mathf.Abs(deltaAcc.z) >= requiredShake * requiredShakeMultiplier)
         {
             OnAction();
         }
