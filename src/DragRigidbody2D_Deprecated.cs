@@ -5,7 +5,7 @@ public class DragRigidbody2D_Deprecated : DragBase
 {
     private new Rigidbody2D rigidbody;
     private GameObject handleObject;
-    private Element handleEntity;
+    private Element handleElement;
     [HideInInspector]
     public DragObject handle;
 
@@ -36,9 +36,9 @@ public class DragRigidbody2D_Deprecated : DragBase
 		// Placed just after this object in sibling order.
 		handleObject.transform.SetSiblingIndex(transform.GetSiblingIndex() + 1);
 		
-		handleEntity = handleObject.AddComponent<Element>();
-		handleEntity.rect.sizeDelta = rect.sizeDelta;
-		handleEntity.rect.anchoredPosition = Vector2.zero;
+		handleElement = handleObject.AddComponent<Element>();
+		handleElement.rect.sizeDelta = rect.sizeDelta;
+		handleElement.rect.anchoredPosition = Vector2.zero;
 		
 		UnityEngine.UI.Image image = handleObject.AddComponent<UnityEngine.UI.Image>();
 		image.SetAlpha(0);
@@ -77,7 +77,7 @@ public class DragRigidbody2D_Deprecated : DragBase
 
         handle.ForceUpdateOffset();
         // Handle starts at the body's position, so the spring begins at rest.
-        handleEntity.rect.anchoredPosition = rect.anchoredPosition;
+        handleElement.rect.anchoredPosition = rect.anchoredPosition;
     }
 
     public void onHandleEndDrag()
@@ -86,7 +86,7 @@ public class DragRigidbody2D_Deprecated : DragBase
         // At drop the handle goes back under the body and back to its origin, with the spring
         // disconnected.
         handleObject.transform.SetParent(transform, true);
-        handleEntity.rect.anchoredPosition = Vector2.zero;
+        handleElement.rect.anchoredPosition = Vector2.zero;
     }
 
 
