@@ -108,11 +108,10 @@ public class DragObject : DragBase, IInitializePotentialDragHandler, IBeginDragH
     private void CheckForDropObjectAction(PointerEventData eventData)
     {
         lastEventData = eventData;
-        Vector2 pos1 = eventData.position;
+        Vector2 pointerPos = eventData.position;
         // The drop raycast uses the object's screen position, not the finger's; the pointer
         // position is put back afterwards.
-        Vector2 pos2 = RectTransformUtility.WorldToScreenPoint(eventData.enterEventCamera, worldPos);
-        eventData.position = pos2;
+        eventData.position = RectTransformUtility.WorldToScreenPoint(eventData.enterEventCamera, worldPos);
 
         EventSystem.current.RaycastAll(eventData, raycastResults);
         if (raycastResults.Count > 0)
@@ -125,7 +124,7 @@ public class DragObject : DragBase, IInitializePotentialDragHandler, IBeginDragH
                 dropHandler.OnDropObject(eventData);
             }
         }
-        eventData.position = pos1;
+        eventData.position = pointerPos;
     }
 
     public virtual void OnInitializePotentialDrag(PointerEventData eventData)
