@@ -78,9 +78,7 @@ public class AccelerometerListener : MonoBehaviour
 
     public Vector2 GetAcceleration()
     {
-        Vector2 v = Input.acceleration;
-
-        return v;
+        return Input.acceleration;
     }
 
     public Vector2 GetDesktopAcceleration()
